@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behavior.
+/// </summary>
+[Serializable]
+public class ActiveOnEditor : MonoBehaviour {
+}

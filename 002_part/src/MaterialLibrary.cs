@@ -1,0 +1,35 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class MaterialLibrary : MonoBehaviour
+{
+	[NonSerialized]
+	private static Hashtable materials = new Hashtable();
+
+	public static void AddHDMaterial(Material material)
+	{
+		// Add throws on a duplicate material name.
+		materials.Add(material.name, material);
+		Debug.Log(RuntimeServices.op_Addition("Added to library: ", material.name));
+	}
+
+	public static Material GetHDMaterial(string materialName)
+	{
+		// Assumes the name ends with " (Instance)"; shorter names throw.
+		var baseName = materialName.Substring(0, UnityScript.Lang.Extensions.get_length(materialName) - UnityScript.Lang.Extensions.get_length(" (Instance)"));
+		baseName = RuntimeServices.op_Addition(baseName, "@HD");
+		if (materials.ContainsKey(baseName))
+		{
+			Debug.Log(RuntimeServices.op_Addition("OK: ", baseName));
+			return materials[baseName] as Material;
+		}
+		else
+		{
+			return null;
+		}
+	}
+}

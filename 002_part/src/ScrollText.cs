@@ -1,0 +1,124 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ScrollText : ScriptableObject
+{
+	public float speed;
+
+	public float lineGap;
+
+	public float alpha;
+
+	private UnityScript.Lang.Array textLines;
+
+	private Color[] textColors;
+
+	private Rect[] textRects;
+
+	private GUIStyle style;
+
+	private Color color1;
+
+	private Color color2;
+
+	private float oy;
+
+	private float cy;
+
+	private float th;
+
+	public ScrollText()
+	{
+	}
+
+	public static ScrollText NewInstance()
+	{
+		return ScriptableObject.CreateInstance("ScrollText") as ScrollText;
+	}
+
+	public virtual void Awake()
+	{
+		style = new GUIStyle();
+		string path = ((!VDisplay.retina) ? "Fonts/SpaceAge39" : "Fonts/SpaceAge78");
+		style.font = Resources.Load(path) as Font;
+		color1 = Utilities.NewColorRGB(196, 143, 0);
+		color2 = Utilities.NewColorRGB(255, 255, 255);
+		// Text starts 50 pixel units below the bottom of the screen.
+		oy = VDisplay.height + (float)(50 * VDisplay.ppu);
+		speed = 0.5f;
+		cy = oy;
+		alpha = 1f;
+	}
+
+	public virtual void LoadText(string path)
+	{
+		TextAsset textAsset = (TextAsset)Resources.Load(path, typeof(TextAsset));
+		if (textAsset == null)
+		{
+			// A missing file is only logged; the next line then fails on the null asset.
+			Debug.Log((object)("Text file '" + path + " not found in Assets/Resources"));
+		}
+		string text = textAsset.text;
+		textLines = text.Split('\n');
+		textColors = new Color[textLines.length];
+		textRects = new Rect[textLines.length];
+		for (int i = 0; i < textLines.length; i++)
+		{
+			string text2 = textLines[i] as string;
+			text2 = text2.Trim();
+			// A line starting with "#" loses the mark and uses the first colour; others are white.
+			if (text2.Length > 0 && text2.StartsWith("#"))
+			{
+				textLines[i] = text2.Substring(1);
+				textColors[i] = color1;
+			}
+			else
+			{
+				textColors[i] = color2;
+			}
+			text2 = textLines[i] as string;
+			Vector2 vector = style.CalcSize(new GUIContent(text2));
+			textRects[i] = new Rect(VDisplay.width / 2 - vector.x / 2f, 0f, vector.x, vector.y);
+			// Total height adds each line's height plus the scaled gap, and sets where scrolling
+			// stops.
+			th += vector.y + lineGap * (float)VDisplay.ppu;
+		}
+	}
+
+	public virtual void DrawText()
+	{
+		float alpha = this.alpha;
+		Color color = GUI.color;
+		float a = (color.a = alpha);
+		Color color2 = (GUI.color = color);
+		for (int i = 0; i < textLines.length; i++)
+		{
+			string text = textLines[i] as string;
+			Rect rect = textRects[i];
+			Color color3 = textColors[i];
+			style.normal.textColor = color3;
+			GUI.Label(rect, text, style);
+		}
+		Color color4 = GUI.color;
+		float a2 = (color4.a = 1f);
+		Color color5 = (GUI.color = color4);
+	}
+
+	public virtual void Scroll()
+	{
+		// Scrolling stops once the block's end, plus 30 pixel units, reaches mid-screen.
+		if (!(cy <= 0f - th + VDisplay.height / 2 + 30f * (float)VDisplay.ppu))
+		{
+			cy -= speed * (float)VDisplay.ppu;
+			float num = cy;
+			for (int i = 0; i < textLines.length; i++)
+			{
+				textRects[i].y = num;
+				// Lines are laid out again from the current top each step, one gap apart.
+				num += textRects[i].height + lineGap * (float)VDisplay.ppu;
+			}
+		}
+	}
+}

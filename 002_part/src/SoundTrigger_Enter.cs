@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SoundTrigger_Enter : MonoBehaviour
+{
+	public GameObject disparador;
+
+	public SoundTrigger_Enter()
+	{
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// Plays only when the assigned object enters.
+		if (!((UnityEngine.Object)other.gameObject != (UnityEngine.Object)disparador))
+		{
+			gameObject.audio.Play();
+		}
+	}
+}

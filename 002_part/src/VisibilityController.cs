@@ -1,0 +1,27 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Placed on stub clones; logs an error when a stub without a linked object becomes visible or
+/// invisible.
+/// </summary>
+[Serializable]
+public class VisibilityController : MonoBehaviour {
+
+	public GameObject linkedObject;
+
+	public void OnBecameVisible () {
+		if (linkedObject)
+			return;
+		
+		Debug.LogError (RuntimeServices.op_Addition ("Visible Error : ", gameObject.name));
+	}
+	
+	public void OnBecameInvisible () {
+		if (linkedObject)
+			return;
+		
+		Debug.LogError (RuntimeServices.op_Addition ("Invisible Error : ", gameObject.name));
+	}
+}
