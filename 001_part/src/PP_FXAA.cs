@@ -2,6 +2,8 @@ using UnityEngine;
 
 internal partial class PP_FXAA : MonoBehaviour
 {
+	private Material _FXAAMaterial;
+
 	protected void CreateMaterials ()
 	{
 		Shader	FXAAShader = Shader.Find ("Hidden/ElsaRo/Desktop/PostProcessing/FXAA");

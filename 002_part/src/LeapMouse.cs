@@ -209,7 +209,10 @@ public class LeapMouse : MonoBehaviour
 	}
 
 	public virtual void ResetTime()
-	{}
+	{
+		inactivityTime = 0;
+		lastTime = Time.realtimeSinceStartup;
+	}
 
 	public virtual void OnEnable()
 	{

@@ -126,6 +126,10 @@ public class MenuOption : MonoBehaviour {
 	public virtual void DrawText() {}
 	public virtual void DrawIcon() {}
 
+	public virtual void SetupTextures() {}
+	public virtual void UpdateText() {}
+	public virtual void UpdateText2() {}
+
 	public virtual string GetId() {
 		return id;
 	}

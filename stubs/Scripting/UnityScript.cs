@@ -1,0 +1,61 @@
+// Stand-in for the script runtime's pieces that the game calls (UnityScript.Lang and Boo.Lang):
+// a small working replacement written from those calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityScript.Lang
+{
+	/// <summary>The script language's growable array of objects.</summary>
+	public class Array : ArrayList
+	{
+		public Array() {}
+		public Array(params object[] items) : base(items) {}
+		public static implicit operator Array(System.Array items) { var a = new Array(); foreach (var i in items) a.Add(i); return a; }
+		public int length { get { return Count; } }
+		public int push(object item) { return Add(item) + 1; }
+		public int Push(object item) { return push(item); }
+		public object Shift() { var first = this[0]; RemoveAt(0); return first; }
+		public void Sort(Comparison<object> comparison) { base.Sort(Comparer<object>.Create(comparison)); }
+	}
+
+	public static class Extensions
+	{
+		public static int get_length(string s) { return s.Length; }
+		public static int get_length(System.Array a) { return a.Length; }
+	}
+
+	public static class UnityBuiltins
+	{
+		public static int parseInt(string s) { return int.Parse(s.Trim()); }
+	}
+
+	public static class UnityRuntimeServices
+	{
+		public static IEnumerator GetEnumerator(object o) { return ((IEnumerable)o).GetEnumerator(); }
+	}
+}
+
+namespace Boo.Lang
+{
+	public interface ICallable { object Call(object[] args); }
+}
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		public static string op_Addition(string a, string b) { return a + b; }
+		public static string op_Addition(string a, object b) { return a + b; }
+
+		/// <summary>Equality as the script language has it: numbers (and booleans, as 0 and 1) by
+		/// value, anything else by Equals.</summary>
+		public static bool EqualityOperator(object a, object b)
+		{
+			if (a == null || b == null) return a == null && b == null;
+			if (a is IConvertible x && b is IConvertible y && !(a is string) && !(b is string))
+				return Convert.ToDouble(x) == Convert.ToDouble(y);
+			return a.Equals(b);
+		}
+	}
+}

@@ -1,0 +1,50 @@
+// Test helpers: a fresh run of the game on the stand-ins, and the objects a scene would hold.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+	static World()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt"));
+	}
+
+	/// <summary>A new run: no saved progress (unless kept), the boot scene, then the given scene loaded.</summary>
+	public static void Start(string scene = null, Action build = null, bool keepProgress = false, int width = 1280)
+	{
+		Host.Reset();
+		Host.SetScreen(width, 800);
+		Leap.Device.Reset();
+		if (!keepProgress) PlayerPrefs.DeleteAll();
+		PlayerPrefs.Reload();
+		GUI.drawn.Clear();
+		int next = scene == null ? -1 : Array.IndexOf(BootScene.buildList, scene);
+		var scenes = new Dictionary<string, Action>();
+		if (scene != null && build != null) scenes[scene] = build;
+		Game.instance = ScriptableObject.CreateInstance("Game") as Game;
+		Preferences.instance = ScriptableObject.CreateInstance("Preferences") as Preferences;
+		LevelLoader.instance = ScriptableObject.CreateInstance("LevelLoader") as LevelLoader;
+		// Boot's own Start and Update run; the services must exist before the progress is read.
+		BootScene.Start(next == -1 ? -1 : next, scenes);
+	}
+
+	/// <summary>Reads the saved progress again, as a new run of the program does.</summary>
+	public static void NewStatus()
+	{
+		GameStatus.instance = ScriptableObject.CreateInstance("GameStatus") as GameStatus;
+	}
+
+	public static Texture Blank(int width = 64, int height = 64) { return new Texture2D(width, height) { name = "blank" }; }
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+}
