@@ -14,7 +14,7 @@ public class MenuTests
 		World.Start("Menu", Scenes.TitleMenu);
 		var s = Scenes.menuSystem1;
 		Host.Frame(60);
-		Assert.False(s.mainMenu.gameObject.activeInHierarchy);
+		Assert.Equal(0, State());
 		Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_ABOUT");
 		Settle(s.aboutMenu);
@@ -44,13 +44,12 @@ public class MenuTests
 		PlayerPrefs.SetInt("menustate", 5);
 		World.Start("Menu", Scenes.TitleMenu, keepProgress: true);
 		Settle(Scenes.menuSystem1.optionsMenu);
-		Assert.False(Scenes.menuSystem1.mainMenu.gameObject.activeInHierarchy);
+		Assert.False(Scenes.menuSystem1.mainMenu.Done());
 		Host.Key(KeyCode.Escape);
 		Assert.True(Host.FrameUntil(() => Host.quitRequested, 200));
 
 		World.Start("Menu", Scenes.TitleMenu, width: 800);
 		Host.Frame(200);
-		Assert.False(Scenes.menuSystem1.mainMenu.gameObject.activeInHierarchy);
 		Assert.Equal(31, State());
 		GUI.drawn.Clear();
 		Host.Frame();

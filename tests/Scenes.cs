@@ -22,7 +22,6 @@ public static class Scenes
 	public static Menu Menu(string name, params Func<GameObject, MenuOption>[] options)
 	{
 		var menu = new GameObject(name);
-		menu.SetActive(false);
 		for (int i = 0; i < options.Length; i++)
 		{
 			var option = options[i](World.Child(menu, "Option" + i));
@@ -166,6 +165,7 @@ public static class Scenes
 	{
 		World.Start("Nivel" + level, Level);
 		Host.Key(KeyCode.Space);
+		Host.Frame();
 		Host.FrameUntil(() => Game.instance.started, 600);
 	}
 

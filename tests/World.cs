@@ -14,8 +14,9 @@ public static class World
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt"));
 	}
 
-	/// <summary>A new run: no saved progress (unless kept), the boot scene, then the given scene loaded.</summary>
-	public static void Start(string scene = null, Action build = null, bool keepProgress = false, int width = 1280)
+	/// <summary>A new run: no saved progress (unless kept), the boot scene, the title menu, then the
+	/// given scene loaded as the title menu loads a level.</summary>
+	public static void Start(string scene = "Menu", Action build = null, bool keepProgress = false, int width = 1280)
 	{
 		Host.Reset();
 		Host.SetScreen(width, 800);
@@ -23,14 +24,17 @@ public static class World
 		if (!keepProgress) PlayerPrefs.DeleteAll();
 		PlayerPrefs.Reload();
 		GUI.drawn.Clear();
-		int next = scene == null ? -1 : Array.IndexOf(BootScene.buildList, scene);
 		var scenes = new Dictionary<string, Action>();
-		if (scene != null && build != null) scenes[scene] = build;
+		if (build != null) scenes[scene] = build;
 		Game.instance = ScriptableObject.CreateInstance("Game") as Game;
 		Preferences.instance = ScriptableObject.CreateInstance("Preferences") as Preferences;
 		LevelLoader.instance = ScriptableObject.CreateInstance("LevelLoader") as LevelLoader;
-		// Boot's own Start and Update run; the services must exist before the progress is read.
-		BootScene.Start(next == -1 ? -1 : next, scenes);
+		BootScene.Start(-1, scenes);
+		NewStatus();
+		if (scene == "Menu") return;
+		Game.instance.LoadLevel(Array.IndexOf(BootScene.buildList, scene));
+		LevelLoader.instance.IsLevelLoaded();
+		Host.Frame();
 	}
 
 	/// <summary>Reads the saved progress again, as a new run of the program does.</summary>
