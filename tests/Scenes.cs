@@ -10,6 +10,7 @@ public static class Scenes
 	public static MenuSystem2 menuSystem2;
 	public static GameObject ball, trail, death, pivot, flyby, goal;
 	public static MusicController music;
+	public static BallController_Leap steering;
 
 	/// <summary>Gives every art field of a component a blank texture; the retina (2x) ones stay empty.</summary>
 	public static T Art<T>(T component) where T : Component
@@ -116,6 +117,10 @@ public static class Scenes
 		ball.AddComponent<PlayerController>();
 		ball.AddComponent<BallFXController>();
 		new GameObject("Projector").AddComponent<ProjectorController>();
+		steering = new GameObject("Steering").AddComponent<BallController_Leap>();
+		steering.target = ball;
+		steering.outline = World.Child(ball, "Outline");
+		steering.outline.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Outline"));
 		trail = new GameObject("Trail");
 		trail.AddComponent<ParticleSystem>();
 		trail.AddComponent<MeshRenderer>();

@@ -44,7 +44,11 @@ namespace Leap
 		public Pointable(int id, Vector tip, Vector direction) { Id = id; StabilizedTipPosition = tip; Direction = direction; }
 	}
 
-	public class PointableList : List<Pointable> {}
+	/// <summary>As in the SDK's lists, an index out of range gives an invalid item, not an error.</summary>
+	public class PointableList : List<Pointable>
+	{
+		public new Pointable this[int index] { get { return index < Count ? base[index] : new Pointable(-1, new Vector(), new Vector()) { IsValid = false }; } }
+	}
 
 	public class Hand
 	{
@@ -62,7 +66,11 @@ namespace Leap
 		}
 	}
 
-	public class HandList : List<Hand> { public bool Empty { get { return Count == 0; } } }
+	public class HandList : List<Hand>
+	{
+		public bool Empty { get { return Count == 0; } }
+		public new Hand this[int index] { get { return index < Count ? base[index] : new Hand(-1, new Vector()) { IsValid = false }; } }
+	}
 
 	public class Frame
 	{
