@@ -26,6 +26,7 @@ public static class World
 		GUI.drawn.Clear();
 		var scenes = new Dictionary<string, Action>();
 		if (build != null) scenes[scene] = build;
+		Host.SetScenes(BootScene.buildList, scenes);
 		Game.instance = ScriptableObject.CreateInstance("Game") as Game;
 		Preferences.instance = ScriptableObject.CreateInstance("Preferences") as Preferences;
 		LevelLoader.instance = ScriptableObject.CreateInstance("LevelLoader") as LevelLoader;
