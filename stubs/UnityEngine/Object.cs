@@ -15,7 +15,8 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name = "";
+		string objectName = "";
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public HideFlags hideFlags;
 		internal bool destroyed;
 
@@ -148,7 +149,6 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type);
 			c.go = this;
-			c.name = name;
 			components.Add(c);
 			if (c is Transform t) tr = t;
 			if (c is Behaviour b && activeInHierarchy && !Engine.building)
@@ -234,6 +234,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject go;
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } }
@@ -340,7 +341,7 @@ namespace UnityEngine
 
 		internal override Component CloneFor(GameObject owner)
 		{
-			var t = new Transform { go = owner, name = owner.name, localPosition = localPosition, localEulerAngles = localEulerAngles, localScale = localScale };
+			var t = new Transform { go = owner, localPosition = localPosition, localEulerAngles = localEulerAngles, localScale = localScale };
 			return t;
 		}
 	}
