@@ -25,16 +25,22 @@ public static class World
 		PlayerPrefs.Reload();
 		GUI.drawn.Clear();
 		var scenes = new Dictionary<string, Action>();
-		if (build != null) scenes[scene] = build;
 		Host.SetScenes(BootScene.buildList, scenes);
 		Game.instance = ScriptableObject.CreateInstance("Game") as Game;
 		Preferences.instance = ScriptableObject.CreateInstance("Preferences") as Preferences;
 		LevelLoader.instance = ScriptableObject.CreateInstance("LevelLoader") as LevelLoader;
+		// The boot scene leads to an empty title menu; the progress is read there, as on a first start.
 		BootScene.Start(-1, scenes);
 		NewStatus();
-		if (scene == "Menu") return;
-		Game.instance.LoadLevel(Array.IndexOf(BootScene.buildList, scene));
-		LevelLoader.instance.IsLevelLoaded();
+		if (build != null) scenes[scene] = build;
+		Host.SetScenes(BootScene.buildList, scenes);
+		if (scene == "Menu")
+			Game.instance.ReloadMenu();
+		else
+		{
+			Game.instance.LoadLevel(Array.IndexOf(BootScene.buildList, scene));
+			LevelLoader.instance.IsLevelLoaded();
+		}
 		Host.Frame();
 	}
 
