@@ -5,7 +5,6 @@ public class LevelTests
 {
 	static int State() { return (int)typeof(MenuSystem2).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Scenes.menuSystem2); }
 
-	static void Settle(Menu menu) { Assert.True(Host.FrameUntil(() => menu.gameObject.activeInHierarchy && menu.Done(), 300)); }
 
 	[Fact]
 	public void Level_start_flyby_is_skipped_by_a_key_then_the_countdown_starts_play()
@@ -42,7 +41,7 @@ public class LevelTests
 		Assert.True(Game.instance.paused);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Screen.showCursor);
-		Settle(s.pauseMenu);
+		World.Settle(s.pauseMenu);
 		Scenes.ClickOption(s.pauseMenu, "PAUSE_RESUME");
 		Assert.False(Game.instance.paused);
 		Assert.Equal(1, Time.timeScale);
@@ -80,7 +79,7 @@ public class LevelTests
 		Assert.Equal(Scenes.music.dangerClip, source.clip);
 		Assert.True(Host.FrameUntil(() => Game.instance.timedOut, 60));
 		Assert.True(fx.mute);
-		Settle(s.failedMenu);
+		World.Settle(s.failedMenu);
 		Assert.True(Host.FrameUntil(() => source.clip == Scenes.music.timeoutClip, 200));
 		float angle = Scenes.pivot.transform.eulerAngles.y;
 		Host.Frame(10);
@@ -100,7 +99,7 @@ public class LevelTests
 
 		HUD.instance.timer.Reset(0.1f, 0f);
 		Assert.True(Host.FrameUntil(() => Game.instance.timedOut, 60));
-		Settle(s.failedMenu);
+		World.Settle(s.failedMenu);
 		Host.Key(KeyCode.Escape);
 		Assert.True(Host.FrameUntil(() => Application.loadedLevelName == "Menu", 300));
 	}

@@ -6,7 +6,6 @@ public class MenuTests
 {
 	static int State() { return (int)typeof(MenuSystem1).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Scenes.menuSystem1); }
 
-	static void Settle(Menu menu) { Assert.True(Host.FrameUntil(() => menu.gameObject.activeInHierarchy && menu.Done(), 300)); }
 
 	[Fact]
 	public void Title_menu_intro_then_main_pages_about_and_exit()
@@ -15,24 +14,24 @@ public class MenuTests
 		var s = Scenes.menuSystem1;
 		Host.Frame(60);
 		Assert.Equal(0, State());
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_ABOUT");
-		Settle(s.aboutMenu);
+		World.Settle(s.aboutMenu);
 		GUI.drawn.Clear();
 		Host.Frame();
 		Assert.Contains("A BALL GAME", GUI.drawn);
 		Assert.Contains("Steer the ball with your hand", GUI.drawn);
 		Scenes.ClickOption(s.aboutMenu, "BACK");
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_PLAY");
-		Settle(s.levelsMenu1);
+		World.Settle(s.levelsMenu1);
 		Scenes.ClickOption(s.levelsMenu1, "NEXT");
-		Settle(s.levelsMenu2);
+		World.Settle(s.levelsMenu2);
 		Scenes.ClickOption(s.levelsMenu2, "BACK");
-		Settle(s.levelsMenu1);
+		World.Settle(s.levelsMenu1);
 		Assert.Equal(17, PlayerPrefs.GetInt("menustate"));
 		Scenes.ClickOption(s.levelsMenu1, "BACK");
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_EXIT");
 		Assert.True(Host.FrameUntil(() => Host.quitRequested, 200));
 	}
@@ -43,7 +42,7 @@ public class MenuTests
 		World.Start("Menu", Scenes.TitleMenu);
 		PlayerPrefs.SetInt("menustate", 5);
 		World.Start("Menu", Scenes.TitleMenu, keepProgress: true);
-		Settle(Scenes.menuSystem1.optionsMenu);
+		World.Settle(Scenes.menuSystem1.optionsMenu);
 		Assert.False(Scenes.menuSystem1.mainMenu.Done());
 		Host.Key(KeyCode.Escape);
 		Assert.True(Host.FrameUntil(() => Host.quitRequested, 200));
@@ -61,9 +60,9 @@ public class MenuTests
 	{
 		World.Start("Menu", Scenes.TitleMenu);
 		var s = Scenes.menuSystem1;
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_OPTIONS");
-		Settle(s.optionsMenu);
+		World.Settle(s.optionsMenu);
 		var musicSource = Scenes.music.GetComponent<AudioSource>();
 		Assert.False(musicSource.mute);
 		Scenes.ClickOption(s.optionsMenu, "OPTIONS_MUSIC");
@@ -79,7 +78,7 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("sensitivity"));
 		Assert.Equal(0, s.optionsMenu.GetOptionWithId("OPTIONS_SENSITIVITY").GetCurrentIconIndex());
 		Scenes.ClickOption(s.optionsMenu, "BACK");
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 	}
 
 	[Fact]
@@ -87,9 +86,9 @@ public class MenuTests
 	{
 		World.Start("Menu", Scenes.TitleMenu);
 		var s = Scenes.menuSystem1;
-		Settle(s.mainMenu);
+		World.Settle(s.mainMenu);
 		Scenes.ClickOption(s.mainMenu, "MAIN_PLAY");
-		Settle(s.levelsMenu1);
+		World.Settle(s.levelsMenu1);
 		GUI.drawn.Clear();
 		Host.Frame();
 		Assert.Contains("LEVEL 1", GUI.drawn);

@@ -4,12 +4,11 @@ using Xunit;
 
 public class ProgressTests
 {
-	static void Settle(Menu menu) { Assert.True(Host.FrameUntil(() => menu.gameObject.activeInHierarchy && menu.Done(), 300)); }
 
 	static void ReachGoal()
 	{
 		Scenes.goal.SendMessage("OnTriggerEnter", Scenes.ball.collider);
-		Settle(Scenes.menuSystem2.completedMenu);
+		World.Settle(Scenes.menuSystem2.completedMenu);
 	}
 
 	[Fact]

@@ -3,7 +3,6 @@ using Xunit;
 
 public class RuleTests
 {
-	static void Settle(Menu menu) { Assert.True(Host.FrameUntil(() => menu.gameObject.activeInHierarchy && menu.Done(), 300)); }
 
 	[Fact]
 	public void Boot_toggles_full_screen_on_a_wide_full_screen_mac_and_counts_back_from_the_end()
@@ -66,7 +65,7 @@ public class RuleTests
 		World.Start("Menu", Scenes.TitleMenu);
 		var s = Scenes.menuSystem1;
 		PlayerPrefs.SetInt("menustate", 25);
-		Settle(s.levelsMenu3);
+		World.Settle(s.levelsMenu3);
 		GUI.drawn.Clear();
 		Host.Frame();
 		// Level 17's number and the 17 crowns a new player still needs.
@@ -95,13 +94,13 @@ public class RuleTests
 		var s = Scenes.menuSystem2;
 		Preferences.instance.sensitivity = 3;
 		Host.Key(KeyCode.P);
-		Settle(s.pauseMenu);
+		World.Settle(s.pauseMenu);
 		Scenes.ClickOption(s.pauseMenu, "PAUSE_OPTIONS");
-		Settle(s.optionsMenu);
+		World.Settle(s.optionsMenu);
 		Assert.Equal(0, Preferences.instance.sensitivity);
 		Assert.Equal(0, s.optionsMenu.GetOptionWithId("OPTIONS_SENSITIVITY").GetCurrentIconIndex());
 		Scenes.ClickOption(s.optionsMenu, "BACK");
-		Settle(s.pauseMenu);
+		World.Settle(s.pauseMenu);
 		Scenes.ClickOption(s.pauseMenu, "PAUSE_EXIT");
 		Assert.True(Host.FrameUntil(() => Application.loadedLevelName == "Menu", 300));
 		Assert.Equal(1, Time.timeScale);
@@ -112,7 +111,7 @@ public class RuleTests
 	{
 		Scenes.Play(1);
 		Scenes.goal.SendMessage("OnTriggerEnter", Scenes.ball.collider);
-		Settle(Scenes.menuSystem2.completedMenu);
+		World.Settle(Scenes.menuSystem2.completedMenu);
 		Scenes.ClickOption(Scenes.menuSystem2.completedMenu, "REPEAT");
 		Assert.True(Host.FrameUntil(() => Game.instance.starting && !Game.instance.levelCompleted, 200));
 		Assert.True(Host.FrameUntil(() => Game.instance.started, 300));
@@ -126,7 +125,7 @@ public class RuleTests
 
 		Scenes.Play(1);
 		Scenes.goal.SendMessage("OnTriggerEnter", Scenes.ball.collider);
-		Settle(Scenes.menuSystem2.completedMenu);
+		World.Settle(Scenes.menuSystem2.completedMenu);
 		Scenes.ClickOption(Scenes.menuSystem2.completedMenu, "EXIT");
 		Assert.True(Host.FrameUntil(() => Application.loadedLevelName == "Menu", 300));
 	}

@@ -50,6 +50,9 @@ public static class World
 		GameStatus.instance = ScriptableObject.CreateInstance("GameStatus") as GameStatus;
 	}
 
+	/// <summary>Runs frames until the menu is shown and has settled.</summary>
+	public static void Settle(Menu menu) { Assert.True(Host.FrameUntil(() => menu.gameObject.activeInHierarchy && menu.Done(), 300)); }
+
 	public static Texture Blank(int width = 64, int height = 64) { return new Texture2D(width, height) { name = "blank" }; }
 
 	public static GameObject Child(GameObject parent, string name)
