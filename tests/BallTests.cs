@@ -33,8 +33,14 @@ public class BallTests
 
 		HandAt(0, 24.9f, hands: 2);
 		Assert.False(Scenes.steering.outline.activeInHierarchy);
+		Body.velocity = new Vector3(1, 0, 0);
 		HandAt(0, 40);
 		Assert.False(Scenes.steering.outline.activeInHierarchy);
+		Assert.Equal(0.7f, Body.velocity.x, 3);
+		Body.velocity = Vector3.zero;
+		HandAt(0, 0);
+		HandAt(0, 0);
+		Assert.True(Body.velocity.z > 1);
 		HandAt(0, 0);
 		Game.instance.TogglePause();
 		HandAt(10, 0);
