@@ -15,15 +15,13 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1;
 		public bool useGravity = true;
-		public bool isSleeping;
 		public RigidbodyConstraints constraints;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			isSleeping = false;
 			velocity = velocity + (mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime);
 		}
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; isSleeping = true; }
+		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
 	}
 
 	/// <summary>A box of the given size about the object's position.</summary>
@@ -51,8 +49,6 @@ namespace UnityEngine
 			this.relativeVelocity = relativeVelocity;
 			contacts = new[] { new ContactPoint { point = other.transform.position } };
 		}
-		public Collider collider { get { return gameObject.collider; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public static class Physics

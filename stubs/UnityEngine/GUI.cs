@@ -37,7 +37,7 @@ namespace UnityEngine
 		public GUIContent(string text) { this.text = text; }
 	}
 
-	public class GUIStyleState { public Color textColor = Color.black; }
+	public class GUIStyleState { public Color textColor = new Color(0, 0, 0); }
 
 	public class GUIStyle
 	{

@@ -315,7 +315,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Vector3 position
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
