@@ -70,13 +70,13 @@ public class Timer : MenuOption {
 
 	public virtual void OnGUI() {
 		Event e = Event.current;
+		Rect rect = GetButtonRect();
 		bool pressed = (e.type == EventType.KeyUp && e.keyCode == KeyCode.P) ||
-			(e.type == EventType.MouseUp && GetButtonRect().Contains(e.mousePosition));
+			(e.type == EventType.MouseUp && rect.Contains(e.mousePosition));
 		if (pressed && !Game.instance.timedOut && !Game.instance.levelCompleted && !Game.instance.exiting) {
 			FXController.PlayFX(pauseAudio);
 			Game.instance.TogglePause();
 		}
-		Rect rect = GetButtonRect();
 		rect.x = GetX();
 		GUI.DrawTexture(rect, buttonTexture);
 		string text = Utilities.PreciseRaceTimeToString(timeLeft);

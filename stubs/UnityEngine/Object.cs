@@ -136,12 +136,14 @@ namespace UnityEngine
 		// Wakes this object's scripts: Awake once, then OnEnable for the enabled ones.
 		internal void Wake()
 		{
-			foreach (var b in components.OfType<Behaviour>().ToArray())
-			{
-				if (!b || !activeInHierarchy) continue;
-				if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
-				if (b && b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
-			}
+			foreach (var b in components.OfType<Behaviour>().ToArray()) Wake(b);
+		}
+
+		void Wake(Behaviour b)
+		{
+			if (!b || !activeInHierarchy) return;
+			if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
+			if (b && b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -151,12 +153,7 @@ namespace UnityEngine
 			c.go = this;
 			components.Add(c);
 			if (c is Transform t) tr = t;
-			if (c is Behaviour b && activeInHierarchy && !Engine.building)
-			{
-				b.awoken = true;
-				Engine.Call(b, "Awake");
-				if (b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
-			}
+			if (c is Behaviour b && !Engine.building) Wake(b);
 			return c;
 		}
 
