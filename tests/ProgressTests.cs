@@ -34,6 +34,8 @@ public class ProgressTests
 		shown = Utilities.PreciseRaceTimeToString(100 - time);
 		Assert.Contains("-" + shown.Substring(0, shown.Length - 1), GUI.drawn);
 		Assert.Contains("[blank]", GUI.drawn);
+		Assert.Contains("Level 2 is now open", GUI.drawn);
+		Assert.DoesNotContain(GUI.drawn, text => text.Contains("%nl"));
 		Assert.True(Scenes.menuSystem2.completedMenu.GetOptionWithId("NEXT").gameObject.activeInHierarchy);
 		Host.Key(KeyCode.Return);
 		Assert.True(Host.FrameUntil(() => Application.loadedLevelName == "Nivel2", 300));

@@ -34,7 +34,7 @@ public class TheEnd : MonoBehaviour {
 				}
 				break;
 			case 1:
-				// Waits out the one-second fade before the menu loads.
+				// Waits a second, past the half-second fade, before the menu loads.
 				if (Time.realtimeSinceStartup - st >= 1) {
 					Game.instance.ReloadMenu();
 					state = 2;

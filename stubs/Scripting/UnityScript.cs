@@ -48,14 +48,20 @@ namespace Boo.Lang.Runtime
 		public static string op_Addition(string a, string b) { return a + b; }
 		public static string op_Addition(string a, object b) { return a + b; }
 
-		/// <summary>Equality as the script language has it: numbers (and booleans, as 0 and 1) by
-		/// value, anything else by Equals.</summary>
+		/// <summary>Equality as the script language has it: two numbers (integer, floating point or
+		/// decimal) by value, anything else, a boolean too, by Equals.</summary>
 		public static bool EqualityOperator(object a, object b)
 		{
 			if (a == null || b == null) return a == null && b == null;
-			if (a is IConvertible x && b is IConvertible y && !(a is string) && !(b is string))
-				return Convert.ToDouble(x) == Convert.ToDouble(y);
+			if (IsNumber(a) && IsNumber(b))
+				return Convert.ToDouble(a) == Convert.ToDouble(b);
 			return a.Equals(b);
+		}
+
+		static bool IsNumber(object o)
+		{
+			TypeCode code = Convert.GetTypeCode(o);
+			return code >= TypeCode.SByte && code <= TypeCode.Decimal;
 		}
 	}
 }
