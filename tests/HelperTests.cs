@@ -42,10 +42,11 @@ public class HelperTests
 			switcher.material = plain;
 			switcher.materialHD = hd;
 			wall = new GameObject("Wall");
-			wall.AddComponent<MeshRenderer>().sharedMaterials = new[] { plain };
+			wall.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Sand")), plain };
 		});
 		Host.Frame();
-		Assert.Equal("Wood@HD", wall.renderer.sharedMaterials[0].name);
+		Assert.Equal("Sand (Instance)", wall.renderer.sharedMaterials[0].name);
+		Assert.Equal("Wood@HD", wall.renderer.sharedMaterials[1].name);
 		MaterialLibrary.AddHDMaterial(new Material(Shader.Find("Stone@HD")));
 		Assert.Equal("Stone@HD", MaterialLibrary.GetHDMaterial("Stone (Instance)").name);
 		Assert.Null(MaterialLibrary.GetHDMaterial("Sand (Instance)"));
@@ -129,12 +130,14 @@ public class HelperTests
 		Host.Frame();
 		Assert.True(fxaa.enabled);
 
-		var sprite = Sprite.GetInstance(World.Blank(100, 50), new Rect(10, 0, 30, 20));
+		var sprite = Sprite.GetInstance(World.Blank(100, 50), new Rect(10, 5, 30, 20));
 		Assert.Equal(30, sprite.width);
 		GUI.drawn.Clear();
 		Host.Build(() => new GameObject("Painter").AddComponent<Painter>().sprite = sprite);
 		Host.Frame();
 		Assert.Equal(4, GUI.drawn.Count);
+		// Each tile shows the texture at its own size, clipped to the tile.
+		Assert.All(GUI.drawn, d => Assert.Equal("[blank] " + new Rect(-10, -5, 100, 50), d));
 		Assert.Equal(new Rect(10, 20, 30, 40), RGUI.NewRect(10, 20, 30, 40));
 		Assert.Equal(new Vector2(4, 6), RGUI.NewPoint(4, 6));
 		Assert.Equal(Path.GetFileName(System.AppContext.BaseDirectory.TrimEnd('/')), Project.GetName());

@@ -29,6 +29,10 @@ public class LevelTests
 		Assert.Equal(Scenes.music.levelClip, Scenes.music.GetComponent<AudioSource>().clip);
 		Host.Frame(60);
 		Assert.InRange(HUD.instance.timer.GetPlayerTime(), 0.9f, 1.1f);
+		// A HUD without a timer still starts the flyby.
+		World.Start("Nivel2", () => { Scenes.Level(); ((HUD)Object.FindObjectsOfType(typeof(HUD))[0]).timer = null; });
+		Host.Frame(60);
+		Assert.Contains("THE BRIDGE", GUI.drawn);
 	}
 
 	[Fact]

@@ -131,6 +131,10 @@ public class MachineryTests
 		Assert.Equal(wall, clone.linkedObject);
 		Assert.False(wall.activeSelf());
 		Assert.Equal(new Vector3(2, 3, 4), clone.transform.localScale);
+		clone.SendMessage("OnBecameVisible");
+		Assert.True(wall.activeSelf());
+		clone.SendMessage("OnBecameInvisible");
+		Assert.False(wall.activeSelf());
 
 		Host.Reset();
 		Host.Build(() =>

@@ -71,7 +71,7 @@ public class OverlayTests
 			Host.Key(KeyCode.M, control: true);
 			Assert.Equal(1, Time.timeScale);
 			Host.Key(KeyCode.S, control: true);
-			string name = Time.time.ToString("f2") + ".png";
+			string name = Time.realtimeSinceStartup.ToString("f2") + ".png";
 			Assert.True(File.Exists(Path.Combine(folder, "..", "..", name)));
 			Host.Frame(60);
 			Assert.Contains("SCREENSHOT SAVED", GUI.drawn);

@@ -31,6 +31,12 @@ public class PointerTests
 		Host.Frame(60);
 		Assert.False(s.optionsMenu.Done());
 		Assert.True(Host.FrameUntil(() => s.optionsMenu.Done(), 120));
+		// With the hand gone, the idle time grows by the time that passes.
+		Device.Feed(new Frame());
+		Host.Frame();
+		float idle = LeapMouse.instance.inactivityTime;
+		Host.Frame(10);
+		Assert.Equal(idle + 10 * Host.step, LeapMouse.instance.inactivityTime, 3);
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ public class ProgressTests
 		Assert.Contains(shown.Substring(0, shown.Length - 1), GUI.drawn);
 		shown = Utilities.PreciseRaceTimeToString(100 - time);
 		Assert.Contains("-" + shown.Substring(0, shown.Length - 1), GUI.drawn);
-		Assert.Contains("[blank]", GUI.drawn);
+		Assert.Contains(GUI.drawn, d => d.StartsWith("[blank]"));
 		Assert.Contains("Level 2 is now open", GUI.drawn);
 		Assert.DoesNotContain(GUI.drawn, text => text.Contains("%nl"));
 		Assert.True(Scenes.menuSystem2.completedMenu.GetOptionWithId("NEXT").gameObject.activeInHierarchy);

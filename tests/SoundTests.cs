@@ -103,7 +103,7 @@ public class SoundTests
 			bell.AddComponent<SoundTrigger_Enter>().disparador = ball;
 			door = new GameObject("Door");
 			Source(door, "door");
-			door.AddComponent<SoundTrigger_Exit>();
+			door.AddComponent<SoundTrigger_Exit>().disparador = ball;
 			wheel = new GameObject("Wheel");
 			wheel.AddComponent<Animation>();
 			wheel.SetActive(false);
@@ -116,6 +116,13 @@ public class SoundTests
 		Assert.True(first.isPlaying);
 		Assert.False(second.isPlaying);
 		Host.Frame();
+		Assert.True(second.isPlaying);
+		// A source destroyed while it waits is skipped and the queue goes on.
+		queue.AddAudioSource(first);
+		queue.AddAudioSource(second);
+		UnityEngine.Object.Destroy(first.gameObject);
+		second.Stop();
+		Host.Frame(2);
 		Assert.True(second.isPlaying);
 
 		bell.SendMessage("OnTriggerEnter", door.AddComponent<BoxCollider>());

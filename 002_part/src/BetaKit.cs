@@ -141,9 +141,10 @@ public class BetaKit : MonoBehaviour
 	private string SaveSnapshot()
 	{
 		string name = null;
-		// The file name is the game time in seconds with two decimals, e.g. "12.34.png"; two saves
-		// within the same hundredth overwrite each other.
-		name = Time.time.ToString("f2");
+		// The file name is the real time since startup in seconds with two decimals, e.g.
+		// "12.34.png", so it moves on while game time is stopped; two saves within the same
+		// hundredth overwrite each other.
+		name = Time.realtimeSinceStartup.ToString("f2");
 		name = RuntimeServices.op_Addition(name, ".png");
 		Application.CaptureScreenshot(RuntimeServices.op_Addition("../../", name));
 		Debug.Log(name);

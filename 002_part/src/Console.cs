@@ -76,9 +76,8 @@ public class Console : MonoBehaviour
 		charSize = style.CalcSize(new GUIContent("A"));
 
 		lineGap = 2 * ppu;
-		// Content height is reserved for maxLines plus the line gap, measured with the height of
-		// one character.
-		contentRect = new Rect(0, 0, consoleRect.width - switchWidth, charSize.y * (maxLines + lineGap));
+		// Content height is reserved for maxLines lines, each one character high plus the line gap.
+		contentRect = new Rect(0, 0, consoleRect.width - switchWidth, (charSize.y + lineGap) * maxLines);
 		scrollPosition = new Vector2(0, 0);
 		lineRect = new Rect(0, 0, contentRect.width, charSize.y + lineGap);
 	}
@@ -94,7 +93,7 @@ public class Console : MonoBehaviour
 		}
 		lines.Push(logString);
 		// Scrolls so the newest line sits at the bottom of the view.
-		scrollPosition.y = charSize.y * (lines.length + lineGap) - consoleRect.height;
+		scrollPosition.y = (charSize.y + lineGap) * lines.length - consoleRect.height;
 
 		switch (type)
 		{
@@ -112,7 +111,7 @@ public class Console : MonoBehaviour
 		}
 	}
 
-	public virtual void OnDestrroy()
+	public virtual void OnDestroy()
 	{
 		Application.RegisterLogCallback(null);
 	}

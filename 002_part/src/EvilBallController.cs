@@ -67,8 +67,10 @@ public class EvilBallController : MonoBehaviour {
 			break;
 		
 		case 1: //aletorio (se pueden montar variantes muy currispis...)
-			if (this.IsFlying())
+			if (this.IsFlying()) {
 				this.state=3;
+				break;
+			}
 			
 			// Jitters the attack range by ±0.5, so with attackDistance 2 it charges from 1.5 to
 			// 2.5 units away.
@@ -108,8 +110,10 @@ public class EvilBallController : MonoBehaviour {
 			break;
 			
 		case 2: //Ataque
-			if (this.IsFlying())
+			if (this.IsFlying()) {
 				this.state=3;
+				break;
+			}
 			
 			if (!DirectionIsSafe()) {
 				ProposeDirection();		

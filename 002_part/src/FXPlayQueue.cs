@@ -17,10 +17,9 @@ public class FXPlayQueue : MonoBehaviour {
 	
 	public void Update() {
 		if (audios.length > 0) {
-			// A source destroyed while waiting in the queue is not checked for before Play is
-			// called.
+			// A source destroyed while waiting in the queue is skipped.
 			var source = audios[0] as AudioSource;
-			source.Play();
+			if (source) source.Play();
 			audios.Shift();
 		}
 	}

@@ -118,8 +118,8 @@ public class GameStatus : ScriptableObject {
 
 	string EncodeLevelStatuses() {
 		string encodedLevelStatuses = "";
-		// Writes exactly 18 records; this must match the count read back in Awake.
-		for (var i = 0; i < 18; i++) {
+		// Writes one record per level; this must match the count read back in Awake.
+		for (var i = 0; i < GameSettings.instance.maxLevel; i++) {
 			var level = levels[i] as LevelStatus;
 			var encoded = level.Encode();
 			encodedLevelStatuses = encodedLevelStatuses + encoded;

@@ -180,7 +180,7 @@ public class LeapMouse : MonoBehaviour
 						LeapMouse.showing = true;
 						UnityEngine.Screen.showCursor = false;
 						invalidFrames = 0;
-						inactivityTime = 0;
+						ResetTime();
 					}
 					
 				}
@@ -204,6 +204,7 @@ public class LeapMouse : MonoBehaviour
 			{
 				var dt = Time.realtimeSinceStartup - lastTime;
 				inactivityTime += dt;
+				lastTime = Time.realtimeSinceStartup;
 			}
 		}
 	}

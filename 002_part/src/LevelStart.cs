@@ -89,7 +89,8 @@ public class LevelStart : MonoBehaviour
 		Teletype.instance.Print();
 		// The timer button is excluded from flyby cancellation so pressing it does not skip the
 		// flyby.
-		timerButtonRect = HUD.instance.timer.GetButtonRect();
+		if (!!HUD.instance && !!HUD.instance.timer)
+			timerButtonRect = HUD.instance.timer.GetButtonRect();
 	}
 
 	public virtual void Update()

@@ -61,10 +61,10 @@ public class MaterialSwitcher : MonoBehaviour
 			{
 				var material = materials[j];
 				var hdMaterial = GetHDMaterial(material.name);
-				// Assigning renderer.material replaces only the first slot, whichever index
-				// matched.
-				if (hdMaterial) od.renderer.material = hdMaterial;
+				// The matching slot takes the HD material; the array is assigned back below.
+				if (hdMaterial) materials[j] = hdMaterial;
 			}
+			od.renderer.materials = materials;
 		}
 
 		switchDone = true;

@@ -166,7 +166,7 @@ public class MenuOption4 : MenuOption
 		timeString2 = RuntimeServices.op_Addition(prefix, Utilities.PreciseRaceTimeToString(Mathf.Abs(improvement)));
 		timeString2 = timeString2.Substring(0, timeString2.Length - 1);
 		timeRect2.y = y + 21 * ppu;
-		float totalWidth = size1.x + timeStyle.CalcSize(new GUIContent(timeString2)).x + 10 * ppu;
+		float totalWidth = size1.x + timeStyle.CalcSize(new GUIContent(timeString2)).x + 35 * ppu;
 		int gap = 35 * ppu;
 		// Centres the actual text width inside the space reserved for both fixed-size boxes plus
 		// the gap.

@@ -212,6 +212,8 @@ public class MenuSystem1 : MonoBehaviour
 
 						// Exit reuses the shared exit state so the menu finishes its exit
 						// animation before the one-second fade timer in state 30 runs out.
+						mainMenu.Exit();
+
 						Game.instance.exiting = true;
 
 						// startTime is reset here so state 30 measures its one second from this

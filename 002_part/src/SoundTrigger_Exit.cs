@@ -12,7 +12,8 @@ public class SoundTrigger_Exit : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		// Any object leaving plays the sound; the assigned object is not checked.
-		gameObject.audio.Play();
+		// Plays only when the assigned object leaves.
+		if (other.gameObject == disparador)
+			gameObject.audio.Play();
 	}
 }

@@ -45,12 +45,13 @@ public class Sprite : ScriptableObject
 			var lw = w < cropRect.width ? w : cropRect.width;
 			groupRect.width = lw;
 			GUI.BeginGroup(groupRect);
-			drawRect.width = cropRect.x + lw;
+			drawRect.width = texture.width;
 			GUI.DrawTexture(drawRect, texture);
 			GUI.EndGroup();
 			w -= lw;
 			groupRect.x = groupRect.x + lw;
 		}
+		groupRect.width = cropRect.width;
 	}
 
 	public virtual void SetTexture(Texture texture)

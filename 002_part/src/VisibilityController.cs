@@ -3,8 +3,8 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
-/// Placed on stub clones; logs an error when a stub without a linked object becomes visible or
-/// invisible.
+/// Placed on stub clones; shows the linked object while the stub is in view and hides it again
+/// out of view. Logs an error when a stub without a linked object becomes visible or invisible.
 /// </summary>
 [Serializable]
 public class VisibilityController : MonoBehaviour {
@@ -12,15 +12,19 @@ public class VisibilityController : MonoBehaviour {
 	public GameObject linkedObject;
 
 	public void OnBecameVisible () {
-		if (linkedObject)
+		if (linkedObject) {
+			linkedObject.SetActive(true);
 			return;
+		}
 		
 		Debug.LogError (RuntimeServices.op_Addition ("Visible Error : ", gameObject.name));
 	}
 	
 	public void OnBecameInvisible () {
-		if (linkedObject)
+		if (linkedObject) {
+			linkedObject.SetActive(false);
 			return;
+		}
 		
 		Debug.LogError (RuntimeServices.op_Addition ("Invisible Error : ", gameObject.name));
 	}

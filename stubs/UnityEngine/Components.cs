@@ -169,7 +169,8 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1, panLevel = 1, minDistance = 1;
 		public bool mute, loop, ignoreListenerVolume;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		/// <summary>A destroyed source throws, as the engine does.</summary>
+		public void Play() { if (destroyed) throw new System.InvalidOperationException("The AudioSource has been destroyed but you are still trying to access it."); isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 	}

@@ -80,14 +80,14 @@ namespace UnityEngine
 		public static GUISkin skin = new GUISkin();
 		static string nextName, focused;
 
-		/// <summary>Host side: what was drawn (label texts and texture counts) since the last Clear.</summary>
+		/// <summary>Host side: what was drawn (label texts, textures by name and rect) since the last Clear.</summary>
 		public static readonly List<string> drawn = new List<string>();
 
 		public static void Label(Rect position, string text) { Label(position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { if (Repaint()) drawn.Add(text); }
 		public static void Box(Rect position, string text) {}
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { if (Repaint() && image) drawn.Add("[" + image.name + "]"); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { if (Repaint() && image) drawn.Add("[" + image.name + "] " + position); }
 
 		/// <summary>True for a click (mouse button released) inside the rect.</summary>
 		public static bool Button(Rect position, string text)
