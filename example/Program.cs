@@ -17,7 +17,7 @@ public static class BootScene
 		return names.ToArray();
 	}
 
-	/// <summary>Base with its seven service prefabs, c and Boot.</summary>
+	/// <summary>Base with its seven service prefabs, Startup and Boot.</summary>
 	public static void Build(int nextLevel)
 	{
 		var services = new GameObject("Base").AddComponent<Base>();
@@ -28,7 +28,7 @@ public static class BootScene
 		services.keyboardPrefab = Host.Prefab("Keyboard", typeof(Keyboard));
 		services.leapPrefab = Host.Prefab("LeapMotion", typeof(LeapMotion));
 		services.stringsPrefab = Host.Prefab("Strings", typeof(Strings));
-		new GameObject("c").AddComponent<c>();
+		new GameObject("Startup").AddComponent<Startup>();
 		new GameObject("Boot").AddComponent<Boot>().nextLevel = nextLevel;
 	}
 

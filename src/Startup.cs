@@ -4,9 +4,9 @@ using UnityEngine;
 /// Startup settings: keep the screen awake, cap at 60 fps, limit a frame step to one second, then
 /// initialise the game.
 /// </summary>
-public class c : MonoBehaviour
+public class Startup : MonoBehaviour
 {
-	public c()
+	public Startup()
 	{}
 	
 	public virtual void Awake()
