@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -21,12 +20,12 @@ public class AboutOption : MenuOption3 {
 		thisStyle = new GUIStyle();
 		
 		// Retina displays load the double-size font, 60 instead of 30.
-		String name = RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "30" : "60");
+		String name = "Fonts/SpaceAge" + (!VDisplay.retina ? "30" : "60");
 		thisStyle.font = Resources.Load(name) as Font;
 
 		String theString = Strings.instance.Get(id);
 		// Lines in the localized string are separated by a dollar sign.
-		textLines = (UnityScript.Lang.Array)(System.Array)theString.Split(new char[] { "$"[0] });
+		textLines = theString.Split(new char[] { "$"[0] });
 		
 		textColors = new Color[textLines.length];
 		textRects = new Rect[textLines.length];

@@ -170,7 +170,7 @@ public class AreaController : MonoBehaviour {
 	
 	public static void Init () {
 		AreaController.areas = new UnityScript.Lang.Array();
-		AreaController.gos = (UnityScript.Lang.Array)(System.Array)UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+		AreaController.gos = UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 
 		areasMask = 0;
 		

@@ -20,7 +20,7 @@ public class BadResolution : ScriptableObject {
 	public BadResolution () {
 
 		// Retina displays load the double-size font, 42 instead of 21.
-		String name = Boo.Lang.Runtime.RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "21" : "42");
+		String name = "Fonts/SpaceAge" + (!VDisplay.retina ? "21" : "42");
 		style = new GUIStyle();
 		style.font = Resources.Load(name) as Font;
 		style.normal.textColor = Color.white;

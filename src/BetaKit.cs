@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class BetaKit : MonoBehaviour
@@ -145,8 +144,8 @@ public class BetaKit : MonoBehaviour
 		// "12.34.png", so it moves on while game time is stopped; two saves within the same
 		// hundredth overwrite each other.
 		name = Time.realtimeSinceStartup.ToString("f2");
-		name = RuntimeServices.op_Addition(name, ".png");
-		Application.CaptureScreenshot(RuntimeServices.op_Addition("../../", name));
+		name += ".png";
+		Application.CaptureScreenshot("../../" + name);
 		Debug.Log(name);
 		return name;
 	}

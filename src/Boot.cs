@@ -23,8 +23,8 @@ public class Boot : MonoBehaviour
 		// Only a full-screen Mac whose largest listed resolution is wider than 2048 pixels needs
 		// the toggle.
 		var b = Platform.mac ?
-			UnityEngine.Screen.fullScreen && UnityScript.Lang.Extensions.get_length(UnityEngine.Screen.resolutions) > 0 &&
-			UnityEngine.Screen.resolutions[UnityScript.Lang.Extensions.get_length(UnityEngine.Screen.resolutions) - 1].width > 2048 : false;
+			UnityEngine.Screen.fullScreen && UnityEngine.Screen.resolutions.Length > 0 &&
+			UnityEngine.Screen.resolutions[UnityEngine.Screen.resolutions.Length - 1].width > 2048 : false;
 		return b;
 	}
 

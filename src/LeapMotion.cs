@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using Leap;
 using UnityEngine;
 
@@ -30,12 +29,7 @@ public class LeapMotion : MonoBehaviour
 	{
 		controller = new Controller();
 		// If no controller exists, the device counts as disconnected.
-		var b = !RuntimeServices.EqualityOperator(controller, null);
-		if (b)
-		{
-			b = controller.IsConnected;
-		}
-		isConnected = b;
+		isConnected = controller != null && controller.IsConnected;
 	}
 
 	/// <summary>
@@ -47,12 +41,7 @@ public class LeapMotion : MonoBehaviour
 		if (!updated)
 		{
 			wasConnected = isConnected;
-			var b = !RuntimeServices.EqualityOperator(controller, null);
-			if (b)
-			{
-				b = controller.IsConnected;
-			}
-			isConnected = b;
+			isConnected = controller != null && controller.IsConnected;
 			// Frame stays null while disconnected, so callers must check it.
 			frame = null;
 			if (isConnected) frame = controller.Frame();

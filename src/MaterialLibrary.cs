@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -14,17 +13,17 @@ public class MaterialLibrary : MonoBehaviour
 	{
 		// Add throws on a duplicate material name.
 		materials.Add(material.name, material);
-		Debug.Log(RuntimeServices.op_Addition("Added to library: ", material.name));
+		Debug.Log("Added to library: " + material.name);
 	}
 
 	public static Material GetHDMaterial(string materialName)
 	{
 		// Assumes the name ends with " (Instance)"; shorter names throw.
-		var baseName = materialName.Substring(0, UnityScript.Lang.Extensions.get_length(materialName) - UnityScript.Lang.Extensions.get_length(" (Instance)"));
-		baseName = RuntimeServices.op_Addition(baseName, "@HD");
+		var baseName = materialName.Substring(0, materialName.Length - " (Instance)".Length);
+		baseName += "@HD";
 		if (materials.ContainsKey(baseName))
 		{
-			Debug.Log(RuntimeServices.op_Addition("OK: ", baseName));
+			Debug.Log("OK: " + baseName);
 			return materials[baseName] as Material;
 		}
 		else

@@ -27,7 +27,7 @@ public class MaterialSwitcher : MonoBehaviour
 		// name.
 		if (name.EndsWith("@HD") && !materialHD)
 		{
-			name = name.Substring(0, UnityScript.Lang.Extensions.get_length(name) - UnityScript.Lang.Extensions.get_length("@HD"));
+			name = name.Substring(0, name.Length - "@HD".Length);
 			materialsHD.Add(name, material);
 		}
 		else
@@ -40,7 +40,7 @@ public class MaterialSwitcher : MonoBehaviour
 
 	public static Material GetHDMaterial(string materialName)
 	{
-		var name = materialName.Substring(0, UnityScript.Lang.Extensions.get_length(materialName) - UnityScript.Lang.Extensions.get_length(" (Instance)"));
+		var name = materialName.Substring(0, materialName.Length - " (Instance)".Length);
 		return !materialsHD.ContainsKey(name) ? null : materialsHD[name] as Material;
 	}
 

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -115,13 +114,13 @@ public class MenuOption2 : MenuOption1
 		this.numberStyle = new GUIStyle();
 		// Font resources are picked by pixel size; retina loads the doubled size so text matches
 		// the 2x artwork.
-		this.numberStyle.font = Resources.Load(RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "39" : "78")) as UnityEngine.Font;
+		this.numberStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "39" : "78")) as UnityEngine.Font;
 		this.numberStyle.normal.textColor = Color.white;
-		this.numberString = RuntimeServices.op_Addition(string.Empty, this.level);
+		this.numberString = "" + this.level;
 		// Must run after SetupTextures so the rect takes the retina texture's size.
 		this.starRect = new Rect(0, 0, ((float)(checkpointOn.width)), ((float)(checkpointOn.height)));
 		this.timeStyle = new GUIStyle();
-		this.timeStyle.font = Resources.Load(RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "28" : "56")) as UnityEngine.Font;
+		this.timeStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "28" : "56")) as UnityEngine.Font;
 		this.timeColor1 = new Color(1, 1, 1, 1);
 		this.timeColor2 = Utilities.NewColorRGB(255, 255, 255);
 		this.timeColor3 = Utilities.NewColorRGB(22, 119, 191);
@@ -133,7 +132,7 @@ public class MenuOption2 : MenuOption1
 		this.status = GameStatus.instance.GetStatusForLevelNumber(level);
 		this.settings = GameSettings.instance.GetSettingsForLevel(level);
 		this.crownsStyle = new GUIStyle();
-		this.crownsStyle.font = Resources.Load(RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "24" : "48")) as UnityEngine.Font;
+		this.crownsStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "24" : "48")) as UnityEngine.Font;
 		// Two-digit sample sizes the crown counter box; longer counts overflow it.
 		size = crownsStyle.CalcSize(new GUIContent("00"));
 		crownsRect = new Rect(0, 0, size.x, size.y);
@@ -258,7 +257,7 @@ public class MenuOption2 : MenuOption1
 				this.kingRect.y = ((MenuOption)this).GetY() + 30 * scale;
 				this.crownsRect.y = this.kingRect.y + 4 * scale;
 				float width = this.crownsRect.width + 30 * scale;
-				string text = RuntimeServices.op_Addition(string.Empty, crownsLeft);
+				string text = "" + crownsLeft;
 				Vector2 textSize = crownsStyle.CalcSize(new GUIContent(text));
 				float textWidth = textSize.x;
 				this.kingRect.x = ((MenuOption)this).GetX() + 130 * scale + (width / 2f - textWidth / 2f);

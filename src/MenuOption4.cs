@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -92,7 +91,7 @@ public class MenuOption4 : MenuOption
 		SetupTextures();
 		this.timeStyle = new GUIStyle();
 		// Must follow SetupTextures so sizes and fonts match the display density.
-		this.timeStyle.font = Resources.Load(RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "46" : "92")) as UnityEngine.Font;
+		this.timeStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "46" : "92")) as UnityEngine.Font;
 		this.timeColor1 = new Color(1, 1, 1, 1);
 		this.timeColor2 = Utilities.NewColorRGB(131, 144, 156);
 		// Fixed-width samples size both time boxes so centring doesn't jitter between digits.
@@ -163,7 +162,7 @@ public class MenuOption4 : MenuOption
 		// A zero difference shows no sign, e.g. a 0.5 second improvement reads "-" then the time.
 		string prefix = improvement <= 0 ? "-" : "+";
 		prefix = (improvement != 0.0) ? prefix : string.Empty;
-		timeString2 = RuntimeServices.op_Addition(prefix, Utilities.PreciseRaceTimeToString(Mathf.Abs(improvement)));
+		timeString2 = prefix + Utilities.PreciseRaceTimeToString(Mathf.Abs(improvement));
 		timeString2 = timeString2.Substring(0, timeString2.Length - 1);
 		timeRect2.y = y + 21 * ppu;
 		float totalWidth = size1.x + timeStyle.CalcSize(new GUIContent(timeString2)).x + 35 * ppu;

@@ -44,7 +44,7 @@ public class MenuSubtitle : MenuOption
 		// The title style is static and created once; the per-instance style reuses its font.
 		if (titleStyle == null) {
 			titleStyle = new GUIStyle();
-			titleStyle.font = Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("Fonts/SpaceAge", !VDisplay.retina ? "30" : "60")) as UnityEngine.Font;
+			titleStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "30" : "60")) as UnityEngine.Font;
 		}
 		if (style == null) {
 			style = new GUIStyle();
@@ -93,7 +93,7 @@ public class MenuSubtitle : MenuOption
 			if (levelStatus.locked) {
 				// "%nl" in the localised template is replaced with the next level number.
 				string template = Strings.instance.Get(((MenuOption)this).GetId());
-				((MenuOption)this).SetText(template.Replace("%nl", Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, level + 1)));
+				((MenuOption)this).SetText(template.Replace("%nl", "" + (level + 1)));
 			}
 			else {
 				((MenuOption)this).SetText(string.Empty);
@@ -126,7 +126,7 @@ public class MenuSubtitle : MenuOption
 			}
 			if (GameStatus.instance.crownsLeft == 0) {
 				string template = Strings.instance.Get(((MenuOption)this).GetId());
-				((MenuOption)this).SetText(template.Replace("%nl", Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, maxLevel)));
+				((MenuOption)this).SetText(template.Replace("%nl", "" + maxLevel));
 				// Set so this message is not produced again.
 				lastLevelUnlocked = true;
 			}

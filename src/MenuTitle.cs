@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -78,7 +77,7 @@ public class MenuTitle : MenuOption
 		if (titleStyle == null)
 		{
 			titleStyle = new GUIStyle();
-			string path = RuntimeServices.op_Addition("Fonts/SpaceAge", ((!VDisplay.retina) ? "52" : "104"));
+			string path = "Fonts/SpaceAge" + ((!VDisplay.retina) ? "52" : "104");
 			titleStyle.font = Resources.Load(path) as Font;
 		}
 		if (style == null)
@@ -88,7 +87,7 @@ public class MenuTitle : MenuOption
 			style.normal.textColor = color;
 		}
 		float width = VDisplay.width;
-		string text = RuntimeServices.op_Addition(string.Empty, GameStatus.instance.currentLevel);
+		string text = "" + GameStatus.instance.currentLevel;
 		// "%l" in the text becomes the current level number, e.g. "Level %l" with level 3 gives
 		// "Level 3".
 		SetText(GetText().Replace("%l", text));

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -42,7 +41,7 @@ public class Platform : MonoBehaviour
 		name = !windows ? name : "Windows";
 		name = !android ? name : "Android";
 
-		Debug.Log(RuntimeServices.op_Addition("Platform initialized: ", name));
+		Debug.Log("Platform initialized: " + name);
 	}
 
 	public virtual void SetPlatformFromBuildFlags()

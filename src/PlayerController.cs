@@ -204,10 +204,9 @@ public class PlayerController : MonoBehaviour
 
 	private void FireCallbacks()
 	{
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(callbacks);
-		while (enumerator.MoveNext())
+		foreach (ICallable callback in callbacks)
 		{
-			((ICallable)enumerator.Current).Call(new object[0]);
+			callback.Call(new object[0]);
 		}
 	}
 

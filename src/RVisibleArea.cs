@@ -30,7 +30,7 @@ public class RVisibleArea : MonoBehaviour {
 		// Moves to the reference first so the bounds test below uses the current position.
 		transform.position = reference.transform.position;
 		
-		gos = (UnityScript.Lang.Array)(System.Array)UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+		gos = UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 				
 		for (int i = 0; i < gos.length; i++) {
 			

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RuedaConfig : MonoBehaviour
@@ -12,10 +10,8 @@ public class RuedaConfig : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animation);
-		while (enumerator.MoveNext())
+		foreach (AnimationState animationState in animation)
 		{
-			AnimationState animationState = (AnimationState)enumerator.Current;
 			// Every animation clip on this object plays at three times normal speed.
 			animationState.speed = 3f;
 		}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -34,7 +33,7 @@ public class Stats : MonoBehaviour
 		string fontName = "Fonts/Arial24";
 		font = Resources.Load(fontName) as Font;
 		// A missing font only logs a warning; the default GUI font is used instead.
-		if (!font) Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Warning: ", fontName), " not found in Assets/Resources/"));
+		if (!font) Debug.Log("Warning: " + fontName + " not found in Assets/Resources/");
 	}
 
 	public virtual void Start()
@@ -55,19 +54,19 @@ public class Stats : MonoBehaviour
 
 		// show fps
 		GUI.contentColor = fps > dangerfps ? Color.white : Color.red;
-		GUI.Label(rect, RuntimeServices.op_Addition(string.Empty, fps.ToString("f2")));
+		GUI.Label(rect, fps.ToString("f2"));
 
 		// show average fps
 		GUI.contentColor = Color.yellow;
-		GUI.Label(avgrect, RuntimeServices.op_Addition(string.Empty, avgfps.ToString("f2")));
+		GUI.Label(avgrect, avgfps.ToString("f2"));
 
 		// show max fps
 		GUI.contentColor = Color.green;
-		GUI.Label(maxrect, RuntimeServices.op_Addition(string.Empty, maxfps.ToString("f2")));
+		GUI.Label(maxrect, maxfps.ToString("f2"));
 
 		// show lags
 		GUI.contentColor = Color.red;
-		GUI.Label(lagsrect, RuntimeServices.op_Addition(string.Empty, lags));
+		GUI.Label(lagsrect, "" + lags);
 	}
 
 	public virtual void Update()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +16,7 @@ public class VisibilityController : MonoBehaviour {
 			return;
 		}
 		
-		Debug.LogError (RuntimeServices.op_Addition ("Visible Error : ", gameObject.name));
+		Debug.LogError ("Visible Error : " + gameObject.name);
 	}
 	
 	public void OnBecameInvisible () {
@@ -26,6 +25,6 @@ public class VisibilityController : MonoBehaviour {
 			return;
 		}
 		
-		Debug.LogError (RuntimeServices.op_Addition ("Invisible Error : ", gameObject.name));
+		Debug.LogError ("Invisible Error : " + gameObject.name);
 	}
 }

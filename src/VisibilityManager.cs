@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -20,7 +19,7 @@ public class VisibilityManager : MonoBehaviour {
 	}
 
 	public void Awake () {
-		gos = (UnityScript.Lang.Array)(System.Array)UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+		gos = UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 		
 		for (int i = 0; i < gos.length; i++) {
 			
@@ -39,7 +38,7 @@ public class VisibilityManager : MonoBehaviour {
 			
 			if (go.renderer) {
 				GameObject clone = UnityEngine.Object.Instantiate(stubPrefab) as GameObject;
-				clone.name = RuntimeServices.op_Addition(go.name, " (Clone)");
+				clone.name = go.name + " (Clone)";
 				clone.layer = go.layer;
 	
 				

@@ -19,20 +19,9 @@ namespace UnityScript.Lang
 		public void Sort(Comparison<object> comparison) { base.Sort(Comparer<object>.Create(comparison)); }
 	}
 
-	public static class Extensions
-	{
-		public static int get_length(string s) { return s.Length; }
-		public static int get_length(System.Array a) { return a.Length; }
-	}
-
 	public static class UnityBuiltins
 	{
 		public static int parseInt(string s) { return int.Parse(s.Trim()); }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object o) { return ((IEnumerable)o).GetEnumerator(); }
 	}
 }
 
@@ -45,9 +34,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(string a, string b) { return a + b; }
-		public static string op_Addition(string a, object b) { return a + b; }
-
 		/// <summary>Equality as the script language has it: two numbers (integer, floating point or
 		/// decimal) by value, anything else, a boolean too, by Equals.</summary>
 		public static bool EqualityOperator(object a, object b)
