@@ -11,7 +11,7 @@ public class FXPlayQueue : MonoBehaviour {
 	Array audios;
 
 	public void Awake() {
-		instance = this as FXPlayQueue;
+		instance = this;
 		audios = new Array();
 	}
 	

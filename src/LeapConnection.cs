@@ -76,9 +76,9 @@ public class LeapConnection : MonoBehaviour
 		{
 			// Falls back to the 1x texture when no 2x texture is assigned, so a missing retina
 			// asset still draws.
-			this.baseTexture = !!this.baseTexture_2x ? this.baseTexture_2x : this.baseTexture;
-			this.tickTexture = !!this.tickTexture_2x ? this.tickTexture_2x : this.tickTexture;
-			this.crossTexture = !!this.crossTexture_2x ? this.crossTexture_2x : this.crossTexture;
+			this.baseTexture = this.baseTexture_2x ? this.baseTexture_2x : this.baseTexture;
+			this.tickTexture = this.tickTexture_2x ? this.tickTexture_2x : this.tickTexture;
+			this.crossTexture = this.crossTexture_2x ? this.crossTexture_2x : this.crossTexture;
 		}
 		// The 2x references are cleared after selection so only the chosen texture is kept
 		// referenced.

@@ -34,7 +34,7 @@ public class LevelStart : MonoBehaviour
 		this.audioObject.transform.parent = this.flybyCamera.gameObject.transform;
 		this.audioObject.transform.localPosition = Vector3.zero;
 		AreaController.Init();
-		if (!!go)
+		if (go)
 		{
 			AreaController.activator = go;
 		}
@@ -46,11 +46,11 @@ public class LevelStart : MonoBehaviour
 		Game.instance.exiting = false;
 		Game.instance.loading = false;
 		LeapMouse.swipeGesture = false;
-		if (!!(Mouse.instance))
+		if (Mouse.instance)
 		{
 			Mouse.instance.hideCursorOnInactivity = true;
 		}
-		if (!!AreaController.activator)
+		if (AreaController.activator)
 		{
 			AreaController.enableUpdate = true;
 			AreaController.ShowOnlyInitialAreas();
@@ -66,22 +66,22 @@ public class LevelStart : MonoBehaviour
 		}
 		var sceneName = Application.loadedLevelName;
 		var settings = GameSettings.instance.GetSettingsForLevel(sceneName);
-		if (!!HUD.instance)
+		if (HUD.instance)
 		{
 			var maxTime = settings.maxTime;
 			var dangerTime = settings.dangerTime;
-			if (!!HUD.instance.timer)
+			if (HUD.instance.timer)
 			{
 				HUD.instance.timer.Reset(maxTime, dangerTime);
 			}
-			if (!!HUD.instance.energy)
+			if (HUD.instance.energy)
 			{
 				HUD.instance.energy.Reset();
 			}
 			HUD.instance.Enter();
 		}
 		// Without an active flyby camera the level starts immediately.
-		if (!!this.flybyCamera && this.flybyCamera.gameObject.activeInHierarchy)
+		if (this.flybyCamera && this.flybyCamera.gameObject.activeInHierarchy)
 			this.flybyRunning = true;
 		else
 			this.StartLevel();
@@ -89,7 +89,7 @@ public class LevelStart : MonoBehaviour
 		Teletype.instance.Print();
 		// The timer button is excluded from flyby cancellation so pressing it does not skip the
 		// flyby.
-		if (!!HUD.instance && !!HUD.instance.timer)
+		if (HUD.instance && HUD.instance.timer)
 			timerButtonRect = HUD.instance.timer.GetButtonRect();
 	}
 
@@ -168,7 +168,7 @@ public class LevelStart : MonoBehaviour
 		this.flybyCancelled = false;
 		this.oldParent.gameObject.SetActive(true);
 		iTween.CameraFadeTo(0f, 0f);
-		if (!!this.flybyCamera)
+		if (this.flybyCamera)
 		{
 			this.flybyCamera.gameObject.SetActive(false);
 		}
@@ -176,7 +176,7 @@ public class LevelStart : MonoBehaviour
 		this.audioObject.transform.localPosition = Vector3.zero;
 		HUD.instance.SetEnterFlags(false, false, false);
 		Teletype.instance.gameObject.SetActive(false);
-		if (!!AreaController.activator)
+		if (AreaController.activator)
 		{
 			AreaController.activator.SetActive(false);
 		}

@@ -62,7 +62,7 @@ public class LevelStatus : ScriptableObject
 		v = data.Substring(index * 4 + 4, 4);
 		int tail = UnityBuiltins.parseInt(v);
 		// The time uses two slots, whole part then hundredths: "0012" and "0034" give 12.34.
-		return (float) head + (float) tail / 100f;
+		return head + tail / 100f;
 	}
 
 	public virtual string Encode()

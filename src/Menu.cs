@@ -99,7 +99,7 @@ public class Menu : MonoBehaviour
 	{
 		GUI.depth = 10;
 		var i = 0;
-		var option = null as MenuOption;
+		MenuOption option = null;
 		for (i = 0; i < optionsCount; i++)
 		{
 			option = options[i] as MenuOption;
@@ -223,7 +223,7 @@ public class Menu : MonoBehaviour
 	public virtual MenuOption GetOptionWithId(string id)
 	{
 		// Returns the first option with a matching id, or null when none matches.
-		var option = null as MenuOption;
+		MenuOption option = null;
 		foreach (MenuOption iter in this.options)
 		{
 			option = iter;

@@ -44,7 +44,7 @@ public class MenuOption : MonoBehaviour {
 				 where icon.gameObject.activeInHierarchy
 				 select icon.GetComponent<MenuOptionIcon>();
 		foreach (var icon in iconsQuery)
-			iconsArray.push(icon as MenuOptionIcon);
+			iconsArray.push(icon);
 
 		// Icons are ordered by their index field, so the hierarchy order of the children does not
 		// matter.

@@ -118,7 +118,7 @@ public class MenuOption2 : MenuOption1
 		this.numberStyle.normal.textColor = Color.white;
 		this.numberString = "" + this.level;
 		// Must run after SetupTextures so the rect takes the retina texture's size.
-		this.starRect = new Rect(0, 0, ((float)(checkpointOn.width)), ((float)(checkpointOn.height)));
+		this.starRect = new Rect(0, 0, checkpointOn.width, checkpointOn.height);
 		this.timeStyle = new GUIStyle();
 		this.timeStyle.font = Resources.Load("Fonts/SpaceAge" + (!VDisplay.retina ? "28" : "56")) as UnityEngine.Font;
 		this.timeColor1 = new Color(1, 1, 1, 1);
@@ -148,10 +148,10 @@ public class MenuOption2 : MenuOption1
 	{
 		base.SetupTextures();
 		if (VDisplay.retina) {
-			this.checkpointOn = (bool)this.checkpointOn2x ? this.checkpointOn2x : this.checkpointOn;
-			this.checkpointOff = (bool)this.checkpointOff2x ? this.checkpointOff2x : this.checkpointOff;
-			this.kingOn = (bool)this.kingOn2x ? this.kingOn2x : this.kingOn;
-			this.kingOff = (bool)this.kingOff2x ? this.kingOff2x : this.kingOff;
+			this.checkpointOn = this.checkpointOn2x ? this.checkpointOn2x : this.checkpointOn;
+			this.checkpointOff = this.checkpointOff2x ? this.checkpointOff2x : this.checkpointOff;
+			this.kingOn = this.kingOn2x ? this.kingOn2x : this.kingOn;
+			this.kingOff = this.kingOff2x ? this.kingOff2x : this.kingOff;
 		}
 		this.checkpointOn2x = null;
 		this.checkpointOff2x = null;
@@ -248,19 +248,19 @@ public class MenuOption2 : MenuOption1
 			base.DrawIcon();
 		}
 		else if (this.status.locked) {
-			((MenuOption1)this).SetIconOffsetX((!((MenuOption1)this).IsOddOption() ? 30 : 225) * scale);
+			SetIconOffsetX((!IsOddOption() ? 30 : 225) * scale);
 			base.DrawIcon();
 			int crownsLeft = GameStatus.instance.crownsLeft;
 			// Level 18 shows a crown with the number of crowns still needed, centred in a box of
 			// counter width plus 30 base pixels.
 			if (this.level == 18) {
-				this.kingRect.y = ((MenuOption)this).GetY() + 30 * scale;
+				this.kingRect.y = GetY() + 30 * scale;
 				this.crownsRect.y = this.kingRect.y + 4 * scale;
 				float width = this.crownsRect.width + 30 * scale;
 				string text = "" + crownsLeft;
 				Vector2 textSize = crownsStyle.CalcSize(new GUIContent(text));
 				float textWidth = textSize.x;
-				this.kingRect.x = ((MenuOption)this).GetX() + 130 * scale + (width / 2f - textWidth / 2f);
+				this.kingRect.x = GetX() + 130 * scale + (width / 2f - textWidth / 2f);
 				this.crownsRect.x = this.kingRect.x + 30 * scale;
 				GUI.DrawTexture(this.kingRect, this.kingOff);
 				crownsStyle.normal.textColor = this.crownsColor;
@@ -296,46 +296,46 @@ public class MenuOption2 : MenuOption1
 			float screenHeight = VDisplay.height;
 			int maxHeight = 900 * scale;
 			screenHeight = (screenHeight <= maxHeight) ? screenHeight : maxHeight;
-			float height = ((MenuOption)this).GetHeight() * scale;
+			float height = GetHeight() * scale;
 			int margin = 20 * scale;
 			base.SetY(screenHeight - height - margin);
 		}
-		float halfWidth = ((MenuOption)this).GetWidth() * scale / 2;
+		float halfWidth = GetWidth() * scale / 2;
 		int mItemVSpace = 20 * scale;
 		if (base.IsOddOption()) {
 			if (this.isHead) {
 				// The offsets here move the entry's slide-in origin and final x; a bottom-aligned
 				// head moves right by 334 base pixels instead of left.
 				float offset = (!this.bottomAligned) ? 0 : -334 * scale;
-				((MenuOption)this).SetOriginX(((MenuOption)this).GetOriginX() - halfWidth - offset);
-				((MenuOption)this).SetEndX(((MenuOption)this).GetEndX() - halfWidth - mItemVSpace / 2f - offset);
-				((MenuOption1)this).SetLineWidth(mItemVSpace * 2 - 20 * scale);
+				SetOriginX(GetOriginX() - halfWidth - offset);
+				SetEndX(GetEndX() - halfWidth - mItemVSpace / 2f - offset);
+				SetLineWidth(mItemVSpace * 2 - 20 * scale);
 			}
 			else {
 				float offset = (!this.bottomAligned) ? 0 : 337 * scale;
-				((MenuOption)this).SetOriginX(((MenuOption)this).GetOriginX() + halfWidth + offset);
-				((MenuOption)this).SetEndX(((MenuOption)this).GetEndX() + halfWidth + mItemVSpace / 2f + offset);
+				SetOriginX(GetOriginX() + halfWidth + offset);
+				SetEndX(GetEndX() + halfWidth + mItemVSpace / 2f + offset);
 			}
 			if (this.bottomAligned) {
-				((MenuOption1)this).SetLeftHoverOffsetX(0);
+				SetLeftHoverOffsetX(0);
 			}
 		}
 		else if (!this.isHead) {
 			float offset = (!this.bottomAligned) ? 0 : 335 * scale;
-			((MenuOption)this).SetOriginX(((MenuOption)this).GetOriginX() - halfWidth - offset - 650 * scale);
-			((MenuOption)this).SetEndX(((MenuOption)this).GetEndX() - halfWidth - mItemVSpace / 2f - offset);
+			SetOriginX(GetOriginX() - halfWidth - offset - 650 * scale);
+			SetEndX(GetEndX() - halfWidth - mItemVSpace / 2f - offset);
 		}
 		else {
 			float offset = (!this.bottomAligned) ? 0 : 335 * scale;
-			((MenuOption)this).SetOriginX(((MenuOption)this).GetOriginX() + halfWidth + offset - 650 * scale);
-			((MenuOption)this).SetEndX(((MenuOption)this).GetEndX() + halfWidth + mItemVSpace / 2f + offset);
+			SetOriginX(GetOriginX() + halfWidth + offset - 650 * scale);
+			SetEndX(GetEndX() + halfWidth + mItemVSpace / 2f + offset);
 			// Line width works out to 24 base pixels before the 5-pixel trim (48 on retina).
 			int lineWidth = mItemVSpace * 2 - 16 * scale;
-			((MenuOption1)this).SetLineWidth(lineWidth - 5 * scale);
-			((MenuOption1)this).SetLineOffset(-lineWidth + 5 * scale);
+			SetLineWidth(lineWidth - 5 * scale);
+			SetLineOffset(-lineWidth + 5 * scale);
 		}
-		Rect rect = new Rect(((MenuOption)this).GetEndX(), ((MenuOption)this).GetY(), ((MenuOption)this).GetWidth() * scale, ((MenuOption)this).GetHeight() * scale);
-		((MenuOption1)this).SetButtonRect(rect);
+		Rect rect = new Rect(GetEndX(), GetY(), GetWidth() * scale, GetHeight() * scale);
+		SetButtonRect(rect);
 		Rect iconRect = this.GetIconRect();
 		// Must come after the button rect is set, since bottom-aligned entries have no number
 		// style to measure.
@@ -344,7 +344,7 @@ public class MenuOption2 : MenuOption1
 		}
 		Vector2 numberSize = numberStyle.CalcSize(new GUIContent(this.numberString));
 		// Centres the number inside the icon rect, nudged up one base pixel.
-		this.numberRect = new Rect(((MenuOption)this).GetEndX() + ((MenuOption1)this).GetIconOffsetX() + (iconRect.width / 2f - numberSize.x / 2f), y + ((MenuOption1)this).GetIconOffsetY() + (iconRect.height / 2f - numberSize.y / 2f) - 1 * scale, numberSize.x, numberSize.y);
+		this.numberRect = new Rect(GetEndX() + GetIconOffsetX() + (iconRect.width / 2f - numberSize.x / 2f), y + GetIconOffsetY() + (iconRect.height / 2f - numberSize.y / 2f) - 1 * scale, numberSize.x, numberSize.y);
 	}
 
 	public MenuOption2() { }

@@ -56,7 +56,7 @@ public class MenuOption3 : MenuOption
 		if (Platform.iPhone || Platform.android) {
 			return;
 		}
-		this.leftGlowRect.x = ((MenuOption)this).GetX() - this.glowOffsetX;
+		this.leftGlowRect.x = GetX() - this.glowOffsetX;
 		GUI.DrawTexture(this.leftGlowRect, this.leftGlowTexture);
 		this.rightGlowRect.x = this.leftGlowRect.x + this.leftGlowRect.width;
 		GUI.DrawTexture(this.rightGlowRect, this.rightGlowTexture);
@@ -65,7 +65,7 @@ public class MenuOption3 : MenuOption
 
 	public override void DrawBase()
 	{
-		this.leftRect.x = ((MenuOption)this).GetX();
+		this.leftRect.x = GetX();
 		GUI.DrawTexture(this.leftRect, this.leftTexture);
 		this.rightRect.x = this.leftRect.x + this.leftRect.width;
 		GUI.DrawTexture(this.rightRect, this.rightTexture);
@@ -78,20 +78,20 @@ public class MenuOption3 : MenuOption
 		int width = 650;
 		this.hgap = 60;
 		this.sw = VDisplay.width;
-		((MenuOption)this).SetOriginX((this.sw + this.hgap / 2f) * 2);
-		((MenuOption)this).SetEndX(this.sw / 2f - width / 2f - this.hgap / 2f);
+		SetOriginX((this.sw + this.hgap / 2f) * 2);
+		SetEndX(this.sw / 2f - width / 2f - this.hgap / 2f);
 		// Rects are only rebuilt for assigned textures; a missing texture keeps its previous rect.
 		if (this.leftGlowTexture) {
-			this.leftGlowRect = new Rect(0, y - this.glowOffsetY, ((float)(this.leftGlowTexture.width)), ((float)(this.leftGlowTexture.height)));
+			this.leftGlowRect = new Rect(0, y - this.glowOffsetY, this.leftGlowTexture.width, this.leftGlowTexture.height);
 		}
 		if (this.rightGlowTexture) {
-			this.rightGlowRect = new Rect(0, y - this.glowOffsetY, ((float)(this.rightGlowTexture.width)), ((float)(this.rightGlowTexture.height)));
+			this.rightGlowRect = new Rect(0, y - this.glowOffsetY, this.rightGlowTexture.width, this.rightGlowTexture.height);
 		}
 		if (this.leftTexture) {
-			this.leftRect = new Rect(0, y, ((float)(this.leftTexture.width)), ((float)(this.leftTexture.height)));
+			this.leftRect = new Rect(0, y, this.leftTexture.width, this.leftTexture.height);
 		}
 		if (this.rightTexture) {
-			this.rightRect = new Rect(0, y, ((float)(this.rightTexture.width)), ((float)(this.rightTexture.height)));
+			this.rightRect = new Rect(0, y, this.rightTexture.width, this.rightTexture.height);
 		}
 	}
 

@@ -101,18 +101,18 @@ public class MenuOption4 : MenuOption
 		timeRect2 = new Rect(0, 0, size.x, size.y);
 		this.status = GameStatus.instance.currentStatus;
 		this.settings = GameSettings.instance.GetSettingsForCurrentLevel();
-		this.kingRect = new Rect(0, 0, ((float)(kingTexture.width)), ((float)(kingTexture.height)));
+		this.kingRect = new Rect(0, 0, kingTexture.width, kingTexture.height);
 	}
 
 
 	public override void SetupTextures()
 	{
 		if (VDisplay.retina) {
-			this.baseTexture1 = (bool)this.baseTexture12x ? this.baseTexture12x : this.baseTexture1;
-			this.baseTexture2 = (bool)this.baseTexture22x ? this.baseTexture22x : this.baseTexture2;
-			this.baseTexture3 = (bool)this.baseTexture32x ? this.baseTexture32x : this.baseTexture3;
-			this.lineTexture = (bool)this.lineTexture2x ? this.lineTexture2x : this.lineTexture;
-			this.kingTexture = (bool)this.kingTexture2x ? this.kingTexture2x : this.kingTexture;
+			this.baseTexture1 = this.baseTexture12x ? this.baseTexture12x : this.baseTexture1;
+			this.baseTexture2 = this.baseTexture22x ? this.baseTexture22x : this.baseTexture2;
+			this.baseTexture3 = this.baseTexture32x ? this.baseTexture32x : this.baseTexture3;
+			this.lineTexture = this.lineTexture2x ? this.lineTexture2x : this.lineTexture;
+			this.kingTexture = this.kingTexture2x ? this.kingTexture2x : this.kingTexture;
 		}
 		this.baseTexture12x = null;
 		this.baseTexture22x = null;
@@ -124,7 +124,7 @@ public class MenuOption4 : MenuOption
 
 	public override void DrawBase()
 	{
-		this.baseRect1.x = ((MenuOption)this).GetX();
+		this.baseRect1.x = GetX();
 		GUI.DrawTexture(this.baseRect1, baseTexture1);
 		this.baseRect2.x = this.baseRect1.x + this.baseRect1.width;
 		GUI.DrawTexture(this.baseRect2, baseTexture2);
@@ -187,16 +187,16 @@ public class MenuOption4 : MenuOption
 	{
 		base.SetY(y);
 		int ppu = VDisplay.ppu;
-		float width = ((MenuOption)this).GetWidth() * ppu;
-		float height = ((MenuOption)this).GetHeight() * ppu;
+		float width = GetWidth() * ppu;
+		float height = GetHeight() * ppu;
 		float sw = VDisplay.width;
 		int lineExtra = 60 * ppu;
-		this.baseRect1 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture1.width)), ((float)(this.baseTexture1.height)));
-		this.baseRect2 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture2.width)), ((float)(this.baseTexture2.height)));
-		this.baseRect3 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture3.width)), ((float)(this.baseTexture3.height)));
-		((MenuOption)this).SetOriginX(-(width * 2) - 118 * ppu);
-		((MenuOption)this).SetEndX(sw / 2f - width / 2f);
-		this.lineRect = new Rect(0, y + height / 2 - lineTexture.height / 2f - 5 * ppu, sw / 2 - width / 2 + lineExtra + 22 * ppu, ((float)(lineTexture.height)));
+		this.baseRect1 = new Rect(0, y - 30 * ppu, this.baseTexture1.width, this.baseTexture1.height);
+		this.baseRect2 = new Rect(0, y - 30 * ppu, this.baseTexture2.width, this.baseTexture2.height);
+		this.baseRect3 = new Rect(0, y - 30 * ppu, this.baseTexture3.width, this.baseTexture3.height);
+		SetOriginX(-(width * 2) - 118 * ppu);
+		SetEndX(sw / 2f - width / 2f);
+		this.lineRect = new Rect(0, y + height / 2 - lineTexture.height / 2f - 5 * ppu, sw / 2 - width / 2 + lineExtra + 22 * ppu, lineTexture.height);
 		// Offsets the line so its left end sits 61 base pixels past the screen's left edge, behind
 		// the slide origin.
 		this.lineOffsetX = -(sw / 2 - width / 2) - lineExtra - 1 * ppu;

@@ -79,20 +79,20 @@ public class MenuOption5 : MenuOption
 		base.Awake();
 		SetupTextures();
 		// Runs after SetupTextures so the checkpoint rect uses the retina size.
-		this.cpRect = new Rect(0, 0, ((float)(cpOnTexture.width)), ((float)(cpOnTexture.height)));
+		this.cpRect = new Rect(0, 0, cpOnTexture.width, cpOnTexture.height);
 	}
 
 
 	public override void SetupTextures()
 	{
 		if (VDisplay.retina) {
-			this.baseTexture1 = (bool)this.baseTexture1_2x ? this.baseTexture1_2x : this.baseTexture1;
-			this.baseTexture2 = (bool)this.baseTexture2_2x ? this.baseTexture2_2x : this.baseTexture2;
-			this.baseTexture3 = (bool)this.baseTexture3_2x ? this.baseTexture3_2x : this.baseTexture3;
-			this.lineTexture = (bool)this.lineTexture_2x ? this.lineTexture_2x : this.lineTexture;
-			this.cpOnTexture = (bool)this.cpOnTexture_2x ? this.cpOnTexture_2x : this.cpOnTexture;
-			this.cpOffTexture = (bool)this.cpOffTexture_2x ? this.cpOffTexture_2x : this.cpOffTexture;
-			this.iconTexture = (bool)this.iconTexture_2x ? this.iconTexture_2x : this.iconTexture;
+			this.baseTexture1 = this.baseTexture1_2x ? this.baseTexture1_2x : this.baseTexture1;
+			this.baseTexture2 = this.baseTexture2_2x ? this.baseTexture2_2x : this.baseTexture2;
+			this.baseTexture3 = this.baseTexture3_2x ? this.baseTexture3_2x : this.baseTexture3;
+			this.lineTexture = this.lineTexture_2x ? this.lineTexture_2x : this.lineTexture;
+			this.cpOnTexture = this.cpOnTexture_2x ? this.cpOnTexture_2x : this.cpOnTexture;
+			this.cpOffTexture = this.cpOffTexture_2x ? this.cpOffTexture_2x : this.cpOffTexture;
+			this.iconTexture = this.iconTexture_2x ? this.iconTexture_2x : this.iconTexture;
 		}
 		this.baseTexture1_2x = null;
 		this.baseTexture2_2x = null;
@@ -116,7 +116,7 @@ public class MenuOption5 : MenuOption
 
 	public override void DrawBase()
 	{
-		this.baseRect1.x = ((MenuOption)this).GetX();
+		this.baseRect1.x = GetX();
 		GUI.DrawTexture(this.baseRect1, baseTexture1);
 		this.baseRect2.x = this.baseRect1.x + this.baseRect1.width;
 		GUI.DrawTexture(this.baseRect2, baseTexture2);
@@ -159,16 +159,16 @@ public class MenuOption5 : MenuOption
 	{
 		base.SetY(y);
 		int ppu = VDisplay.ppu;
-		float width = ((MenuOption)this).GetWidth() * ppu;
-		float height = ((MenuOption)this).GetHeight() * ppu;
+		float width = GetWidth() * ppu;
+		float height = GetHeight() * ppu;
 		float sw = VDisplay.width;
 		int lineExtra = 60 * ppu;
-		this.baseRect1 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture1.width)), ((float)(this.baseTexture1.height)));
-		this.baseRect2 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture2.width)), ((float)(this.baseTexture2.height)));
-		this.baseRect3 = new Rect(0, y - 30 * ppu, ((float)(this.baseTexture3.width)), ((float)(this.baseTexture3.height)));
-		((MenuOption)this).SetOriginX(-(width * 2) - 118 * ppu);
-		((MenuOption)this).SetEndX(sw / 2f - width / 2f);
-		this.lineRect = new Rect(0, y + height / 2 - lineTexture.height / 2f - 5 * ppu, sw / 2 - width / 2 + lineExtra + 22 * ppu, ((float)(lineTexture.height)));
+		this.baseRect1 = new Rect(0, y - 30 * ppu, this.baseTexture1.width, this.baseTexture1.height);
+		this.baseRect2 = new Rect(0, y - 30 * ppu, this.baseTexture2.width, this.baseTexture2.height);
+		this.baseRect3 = new Rect(0, y - 30 * ppu, this.baseTexture3.width, this.baseTexture3.height);
+		SetOriginX(-(width * 2) - 118 * ppu);
+		SetEndX(sw / 2f - width / 2f);
+		this.lineRect = new Rect(0, y + height / 2 - lineTexture.height / 2f - 5 * ppu, sw / 2 - width / 2 + lineExtra + 22 * ppu, lineTexture.height);
 		this.lineOffsetX = -(sw / 2 - width / 2) - lineExtra - 1 * ppu;
 	}
 

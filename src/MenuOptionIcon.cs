@@ -20,7 +20,7 @@ public class MenuOptionIcon : MonoBehaviour
 	public virtual void Awake()
 	{
 		if (VDisplay.retina) {
-			this.texture = (bool)this.texture2x ? this.texture2x : this.texture;
+			this.texture = this.texture2x ? this.texture2x : this.texture;
 		}
 		this.texture2x = null;
 	}

@@ -53,8 +53,8 @@ public class MenuSubtitle : MenuOption
 		}
 		float screenWidth = VDisplay.width;
 		textRect = new Rect(0, 0, 0, 0);
-		((MenuOption)this).SetOriginX(screenWidth * 2);
-		((MenuOption)this).SetEndX(0);
+		SetOriginX(screenWidth * 2);
+		SetEndX(0);
 		// With no crowns left the final level counts as already unlocked.
 		lastLevelUnlocked = GameStatus.instance.crownsLeft == 0;
 	}
@@ -62,7 +62,7 @@ public class MenuSubtitle : MenuOption
 
 	public override void DrawText()
 	{
-		GUI.Label(this.textRect, ((MenuOption)this).GetText(), this.style);
+		GUI.Label(this.textRect, GetText(), this.style);
 	}
 
 
@@ -83,23 +83,23 @@ public class MenuSubtitle : MenuOption
 		LevelStatus levelStatus = null;
 		// The final level shows the completion text; the level just before it shows nothing.
 		if (level == maxLevel) {
-			((MenuOption)this).SetText(Strings.instance.Get("GAME_COMPLETED"));
+			SetText(Strings.instance.Get("GAME_COMPLETED"));
 		}
 		else if (level == maxLevel - 1) {
-			((MenuOption)this).SetText(string.Empty);
+			SetText(string.Empty);
 		}
 		else {
 			levelStatus = GameStatus.instance.GetStatusForLevelNumber(level + 1);
 			if (levelStatus.locked) {
 				// "%nl" in the localised template is replaced with the next level number.
-				string template = Strings.instance.Get(((MenuOption)this).GetId());
-				((MenuOption)this).SetText(template.Replace("%nl", "" + (level + 1)));
+				string template = Strings.instance.Get(GetId());
+				SetText(template.Replace("%nl", "" + (level + 1)));
 			}
 			else {
-				((MenuOption)this).SetText(string.Empty);
+				SetText(string.Empty);
 			}
 		}
-		Vector2 size = style.CalcSize(new GUIContent(((MenuOption)this).GetText()));
+		Vector2 size = style.CalcSize(new GUIContent(GetText()));
 		float screenWidth = VDisplay.width;
 		textRect.x = screenWidth / 2 - size.x / 2;
 		textRect.width = size.x;
@@ -111,26 +111,26 @@ public class MenuSubtitle : MenuOption
 	{
 		int level = GameStatus.instance.currentLevel;
 		int maxLevel = GameSettings.instance.maxLevel;
-		string text = ((MenuOption)this).GetText();
+		string text = GetText();
 		if (level == maxLevel) {
 			return;
 		}
 		// Once the final level is unlocked the second hint is cleared; otherwise it only fills an
 		// empty subtitle.
 		if (this.lastLevelUnlocked) {
-			((MenuOption)this).SetText(string.Empty);
+			SetText(string.Empty);
 		}
 		else {
 			if (text != string.Empty) {
 				return;
 			}
 			if (GameStatus.instance.crownsLeft == 0) {
-				string template = Strings.instance.Get(((MenuOption)this).GetId());
-				((MenuOption)this).SetText(template.Replace("%nl", "" + maxLevel));
+				string template = Strings.instance.Get(GetId());
+				SetText(template.Replace("%nl", "" + maxLevel));
 				// Set so this message is not produced again.
 				lastLevelUnlocked = true;
 			}
-			Vector2 size = style.CalcSize(new GUIContent(((MenuOption)this).GetText()));
+			Vector2 size = style.CalcSize(new GUIContent(GetText()));
 			float screenWidth = VDisplay.width;
 			textRect.x = screenWidth / 2 - size.x / 2;
 			textRect.width = size.x;

@@ -38,7 +38,7 @@ public class MenuTitle : MenuOption
 		{
 			// On retina displays the 2x texture replaces the base one when assigned; the 2x
 			// reference is then dropped so later calls keep whichever was chosen.
-			lineTexture = ((!(bool)lineTexture2x) ? lineTexture : lineTexture2x);
+			lineTexture = lineTexture2x ? lineTexture2x : lineTexture;
 		}
 		lineTexture2x = null;
 	}
@@ -94,7 +94,7 @@ public class MenuTitle : MenuOption
 		Vector2 vector = style.CalcSize(new GUIContent(GetText()));
 		textRect = new Rect(width / 2f - vector.x / 2f, y, vector.x, vector.y);
 		// The line sits 5 pixel units above the bottom of the text, spanning the full width.
-		lineRect = new Rect(0f, y + vector.y - (float)(5 * ppu), width, lineTexture.height);
+		lineRect = new Rect(0f, y + vector.y - 5 * ppu, width, lineTexture.height);
 		// The title slides in from twice the screen width to x 0.
 		SetOriginX(width * 2f);
 		SetEndX(0f);

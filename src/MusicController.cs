@@ -42,7 +42,7 @@ public class MusicController : MonoBehaviour
 	public virtual void Awake()
 	{
 		instance = this;
-		ambientAudio = (AudioSource)(object)gameObject.AddComponent(typeof(AudioSource));
+		ambientAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		ambientAudio.clip = ambientClip;
 		ambientAudio.loop = true;
 		Configure();
@@ -133,7 +133,7 @@ public class MusicController : MonoBehaviour
 
 	public virtual void PlayDefault()
 	{
-		if ((bool)gameObject.audio)
+		if (gameObject.audio)
 		{
 			gameObject.audio.clip = defaultClip;
 			gameObject.audio.loop = true;
@@ -144,7 +144,7 @@ public class MusicController : MonoBehaviour
 
 	public virtual void PlayLevel()
 	{
-		if ((bool)gameObject.audio)
+		if (gameObject.audio)
 		{
 			gameObject.audio.clip = levelClip;
 			gameObject.audio.loop = true;
@@ -155,7 +155,7 @@ public class MusicController : MonoBehaviour
 
 	public virtual void PlayDanger()
 	{
-		if ((bool)gameObject.audio)
+		if (gameObject.audio)
 		{
 			gameObject.audio.clip = dangerClip;
 			gameObject.audio.loop = false;
@@ -179,7 +179,7 @@ public class MusicController : MonoBehaviour
 
 	public virtual void Configure()
 	{
-		if ((bool)gameObject.audio)
+		if (gameObject.audio)
 		{
 			// A preference value of 1 means muted.
 			gameObject.audio.mute = Preferences.instance.music == 1;
@@ -199,7 +199,7 @@ public class MusicController : MonoBehaviour
 
 	public virtual void OnDestroy()
 	{
-		if ((bool)gameObject.audio)
+		if (gameObject.audio)
 		{
 			gameObject.audio.Stop();
 			stopped = true;

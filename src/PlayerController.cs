@@ -90,7 +90,7 @@ public class PlayerController : MonoBehaviour
 	{
 		// After a death the player respawns at 1 second, or from 0.5 seconds if the player taps or
 		// clicks.
-		if ((bool)dyingTarget && dyingTarget.gameObject.activeInHierarchy)
+		if (dyingTarget && dyingTarget.gameObject.activeInHierarchy)
 		{
 			float num = Time.time - startTime;
 			if (!(num < 1f))
@@ -158,7 +158,7 @@ public class PlayerController : MonoBehaviour
 		{
 			flyAround = false;
 		}
-		if ((bool)dyingTarget)
+		if (dyingTarget)
 		{
 			dyingTarget.gameObject.SetActive(false);
 			dyingTarget.explosion.particleEmitter.emit = false;
@@ -184,7 +184,7 @@ public class PlayerController : MonoBehaviour
 	public virtual void DestroyPlayer()
 	{
 		// Without a dying target set, a death request does nothing.
-		if ((bool)dyingTarget)
+		if (dyingTarget)
 		{
 			AreaController.enableUpdate = false;
 			startTime = Time.time;
@@ -252,7 +252,7 @@ public class PlayerController : MonoBehaviour
 	{
 		target.rigidbody.angularVelocity = Vector3.up * 4;
 		elevating = true;
-		if ((bool)BallFXController.instance.elevateClip)
+		if (BallFXController.instance.elevateClip)
 		{
 			FXController.PlayFX(BallFXController.instance.elevateClip);
 		}

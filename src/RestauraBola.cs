@@ -21,7 +21,7 @@ public class RestauraBola : MonoBehaviour
 			return;
 		}
 		Seguiralnotix seguiralnotix = bola.GetComponent<Seguiralnotix>();
-		if ((bool)seguiralnotix)
+		if (seguiralnotix)
 		{
 			seguiralnotix.Reset();
 		}

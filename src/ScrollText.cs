@@ -46,7 +46,7 @@ public class ScrollText : ScriptableObject
 		color1 = Utilities.NewColorRGB(196, 143, 0);
 		color2 = Utilities.NewColorRGB(255, 255, 255);
 		// Text starts 50 pixel units below the bottom of the screen.
-		oy = VDisplay.height + (float)(50 * VDisplay.ppu);
+		oy = VDisplay.height + 50 * VDisplay.ppu;
 		speed = 0.5f;
 		cy = oy;
 		alpha = 1f;
@@ -58,7 +58,7 @@ public class ScrollText : ScriptableObject
 		if (textAsset == null)
 		{
 			// A missing file is only logged; the next line then fails on the null asset.
-			Debug.Log((object)("Text file '" + path + " not found in Assets/Resources"));
+			Debug.Log("Text file '" + path + " not found in Assets/Resources");
 		}
 		string text = textAsset.text;
 		textLines = text.Split('\n');
@@ -83,7 +83,7 @@ public class ScrollText : ScriptableObject
 			textRects[i] = new Rect(VDisplay.width / 2 - vector.x / 2f, 0f, vector.x, vector.y);
 			// Total height adds each line's height plus the scaled gap, and sets where scrolling
 			// stops.
-			th += vector.y + lineGap * (float)VDisplay.ppu;
+			th += vector.y + lineGap * VDisplay.ppu;
 		}
 	}
 
@@ -109,15 +109,15 @@ public class ScrollText : ScriptableObject
 	public virtual void Scroll()
 	{
 		// Scrolling stops once the block's end, plus 30 pixel units, reaches mid-screen.
-		if (!(cy <= 0f - th + VDisplay.height / 2 + 30f * (float)VDisplay.ppu))
+		if (!(cy <= 0f - th + VDisplay.height / 2 + 30f * VDisplay.ppu))
 		{
-			cy -= speed * (float)VDisplay.ppu;
+			cy -= speed * VDisplay.ppu;
 			float num = cy;
 			for (int i = 0; i < textLines.length; i++)
 			{
 				textRects[i].y = num;
 				// Lines are laid out again from the current top each step, one gap apart.
-				num += textRects[i].height + lineGap * (float)VDisplay.ppu;
+				num += textRects[i].height + lineGap * VDisplay.ppu;
 			}
 		}
 	}

@@ -29,21 +29,21 @@ public class Shortcut : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if ((UnityEngine.Object)other.gameObject == (UnityEngine.Object)player)
+		if (other.gameObject == player)
 		{
-			if ((bool)checkpoint1)
+			if (checkpoint1)
 			{
 				checkpoint1.OnTriggerEnter(player.collider);
 			}
-			if ((bool)checkpoint2)
+			if (checkpoint2)
 			{
 				checkpoint2.OnTriggerEnter(player.collider);
 			}
-			if ((bool)checkpoint3)
+			if (checkpoint3)
 			{
 				checkpoint3.OnTriggerEnter(player.collider);
 			}
-			if ((bool)checkpoint4)
+			if (checkpoint4)
 			{
 				checkpoint4.OnTriggerEnter(player.collider);
 			}

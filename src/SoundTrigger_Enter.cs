@@ -13,7 +13,7 @@ public class SoundTrigger_Enter : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		// Plays only when the assigned object enters.
-		if (!((UnityEngine.Object)other.gameObject != (UnityEngine.Object)disparador))
+		if (other.gameObject == disparador)
 		{
 			gameObject.audio.Play();
 		}

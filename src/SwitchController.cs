@@ -34,7 +34,7 @@ public class SwitchController : MonoBehaviour
 	{
 		// Triggers once per reset: fades the hidden object out and the shown one in over showTime
 		// seconds and starts the particles.
-		if ((UnityEngine.Object)other.gameObject == (UnityEngine.Object)player && !activated)
+		if (other.gameObject == player && !activated)
 		{
 			activated = true;
 			iTween.FadeTo(hideObject, 0f, showTime);
