@@ -98,13 +98,10 @@ public class BallFXController : MonoBehaviour {
 
 	public void OnCollisionStay (Collision collision) {
 		
-		BallFXController self = this;
-		
-		
 		// Both calls share floorAudio; the layer check inside means only the matching one changes
 		// it.
-		self.ManageRollFX(collision, rollClip, SUELO_LAYER, 0.50f, 20f);		
-		self.ManageRollFX(collision, slideClip, HIELO_LAYER, 1.00f, 5f);
+		ManageRollFX(collision, rollClip, SUELO_LAYER, 0.50f, 20f);		
+		ManageRollFX(collision, slideClip, HIELO_LAYER, 1.00f, 5f);
 
 	}
 	

@@ -125,14 +125,12 @@ public class BetaKit : MonoBehaviour
 		// save message
 		if (showSaveInfo)
 		{
-			var ga = alpha;
 			var gc = GUI.color;
-			gc.a = ga;
+			gc.a = alpha;
 			GUI.color = gc;
 			GUI.Label(saveRect, "SCREENSHOT SAVED", style);
-			ga = 1;
 			gc = GUI.color;
-			gc.a = ga;
+			gc.a = 1;
 			GUI.color = gc;
 		}
 	}

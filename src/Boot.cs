@@ -22,10 +22,9 @@ public class Boot : MonoBehaviour
 	{
 		// Only a full-screen Mac whose largest listed resolution is wider than 2048 pixels needs
 		// the toggle.
-		var b = Platform.mac ?
+		return Platform.mac &&
 			UnityEngine.Screen.fullScreen && UnityEngine.Screen.resolutions.Length > 0 &&
-			UnityEngine.Screen.resolutions[UnityEngine.Screen.resolutions.Length - 1].width > 2048 : false;
-		return b;
+			UnityEngine.Screen.resolutions[UnityEngine.Screen.resolutions.Length - 1].width > 2048;
 	}
 
 	public virtual void Update()

@@ -27,10 +27,6 @@ public class GoalController : MonoBehaviour {
 		instance = this;
 		player = PlayerController.instance.Target();
 		state = 0;
-		Vector3 v = Vector3.zero;
-		v.x = transform.position.x;
-		v.y = transform.position.y;
-		v.z = transform.position.z;
 	}
 
 	public virtual void Start() {

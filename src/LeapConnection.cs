@@ -155,8 +155,7 @@ public class LeapConnection : MonoBehaviour
 			return;
 		GUI.depth = 0;
 		float dt = Time.realtimeSinceStartup - this.st;
-		int num = this.state;
-		if (num == 1)
+		if (this.state == 1)
 		{
 			// With alphaDuration 1 the fade-in takes one second; alpha 0.5 after half a second.
 			this.alpha = dt / this.alphaDuration;
@@ -173,7 +172,7 @@ public class LeapConnection : MonoBehaviour
 				this.state = 2;
 			}
 		}
-		else if (num == 2)
+		else if (this.state == 2)
 		{
 			SetGUIAlpha(1f);
 			GUI.DrawTexture(this.backRect, this.backTexture);
@@ -188,7 +187,7 @@ public class LeapConnection : MonoBehaviour
 			GUI.DrawTexture(this.rect, this.crossTexture);
 			
 		}
-		else if (num == 3)
+		else if (this.state == 3)
 		{
 			SetGUIAlpha(1f);
 			GUI.DrawTexture(this.backRect, this.backTexture);
@@ -205,7 +204,7 @@ public class LeapConnection : MonoBehaviour
 				this.state = 4;
 			}
 		}
-		else if (num == 4)
+		else if (this.state == 4)
 		{
 			this.alpha = 1f - dt / (this.alphaDuration * 2);
 			SetGUIAlpha(this.alpha);

@@ -162,7 +162,6 @@ public class LeapMouse : MonoBehaviour
 				if (p != null&& p.IsValid)
 				{
 					
-					var screens = leapMotion.controller.CalibratedScreens;
 					var screen = leapMotion.controller.CalibratedScreens[0];
 					if (screen != null && screen.IsValid)
 					{
@@ -176,7 +175,6 @@ public class LeapMouse : MonoBehaviour
 						LeapMouse.position.x = LeapMouse.screenPosition.x;
 						// GUI space has y growing downward, so the sensor y is flipped.
 						LeapMouse.position.y = VDisplay.height - LeapMouse.screenPosition.y;
-						float thres = 40 * VDisplay.ppu;
 						LeapMouse.showing = true;
 						UnityEngine.Screen.showCursor = false;
 						invalidFrames = 0;

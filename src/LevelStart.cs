@@ -153,11 +153,7 @@ public class LevelStart : MonoBehaviour
 		}
 		else
 		{
-			result = VDisplay.FingerJustDown();
-			if (result)
-			{
-				result = !this.timerButtonRect.Contains(VDisplay.currentPosition);
-			}
+			result = VDisplay.FingerJustDown() && !this.timerButtonRect.Contains(VDisplay.currentPosition);
 		}
 		return result;
 	}

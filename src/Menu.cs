@@ -75,8 +75,7 @@ public class Menu : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = this.state;
-		if (num == 1 || num == 2)
+		if (this.state == 1 || this.state == 2)
 		{
 			bool done = true;
 			for (int i = 0; i < optionsCount; i++)
@@ -106,8 +105,7 @@ public class Menu : MonoBehaviour
 			if (option.gameObject.activeInHierarchy)
 				option.DrawGlow();
 		}
-		int num = this.state;
-		if (num == 1 || num == 2)
+		if (this.state == 1 || this.state == 2)
 		{
 			for (i = 0; i < optionsCount; i++)
 			{
@@ -116,7 +114,7 @@ public class Menu : MonoBehaviour
 					option.DrawBase();
 			}
 		}
-		else if (num == 3)
+		else if (this.state == 3)
 		{
 			for (i = 0; i < optionsCount; i++)
 			{

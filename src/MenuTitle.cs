@@ -46,13 +46,13 @@ public class MenuTitle : MenuOption
 	public override void DrawBase()
 	{
 		Color color = GUI.color;
-		float a2 = (color.a = 0.5f);
-		Color color2 = (GUI.color = color);
+		color.a = 0.5f;
+		GUI.color = color;
 		lineRect.x = GetX();
 		GUI.DrawTexture(lineRect, lineTexture);
-		Color color3 = GUI.color;
-		float a3 = (color3.a = 1f);
-		Color color4 = (GUI.color = color3);
+		color = GUI.color;
+		color.a = 1f;
+		GUI.color = color;
 		// Sticky titles draw their text here with the line; others draw it in DrawText.
 		if (sticky)
 		{
@@ -91,10 +91,10 @@ public class MenuTitle : MenuOption
 		// "%l" in the text becomes the current level number, e.g. "Level %l" with level 3 gives
 		// "Level 3".
 		SetText(GetText().Replace("%l", text));
-		Vector2 vector = style.CalcSize(new GUIContent(GetText()));
-		textRect = new Rect(width / 2f - vector.x / 2f, y, vector.x, vector.y);
+		Vector2 size = style.CalcSize(new GUIContent(GetText()));
+		textRect = new Rect(width / 2f - size.x / 2f, y, size.x, size.y);
 		// The line sits 5 pixel units above the bottom of the text, spanning the full width.
-		lineRect = new Rect(0f, y + vector.y - 5 * ppu, width, lineTexture.height);
+		lineRect = new Rect(0f, y + size.y - 5 * ppu, width, lineTexture.height);
 		// The title slides in from twice the screen width to x 0.
 		SetOriginX(width * 2f);
 		SetEndX(0f);

@@ -99,12 +99,7 @@ public class Mouse : MonoBehaviour
 
 	public static bool Dragged()
 	{
-		var b = instance.buttonPressed;
-		if (b)
-		{
-			b = currentPosition != lastPosition;
-		}
-		return b;
+		return instance.buttonPressed && currentPosition != lastPosition;
 	}
 
 	/// <summary>
@@ -112,12 +107,7 @@ public class Mouse : MonoBehaviour
 	/// </summary>
 	public static bool ButtonJustReleased()
 	{
-		var b = !instance.buttonPressed;
-		if (b)
-		{
-			b = instance.buttonWasPressed;
-		}
-		return b;
+		return !instance.buttonPressed && instance.buttonWasPressed;
 	}
 
 	public static bool ButtonPressed()
@@ -127,12 +117,7 @@ public class Mouse : MonoBehaviour
 
 	public static bool ButtonJustPressed()
 	{
-		var b = instance.buttonPressed;
-		if (b)
-		{
-			b = !instance.buttonWasPressed;
-		}
-		return b;
+		return instance.buttonPressed && !instance.buttonWasPressed;
 	}
 
 	public virtual void SetHideCursorOnInactivity(bool hide)

@@ -64,13 +64,13 @@ public class MusicController : MonoBehaviour
 	public virtual void Update()
 	{
 		// Real time is used so the delays still run while game time is scaled or paused.
-		float num = Time.realtimeSinceStartup - st;
+		float elapsed = Time.realtimeSinceStartup - st;
 		switch (state)
 		{
 		// Timeout waits 3 seconds, goal waits 2; the clip only starts if the game is still timed
 		// out or completed then.
 		case 2:
-			if (!(num < 3f))
+			if (elapsed >= 3f)
 			{
 				if (Game.instance.timedOut)
 				{
@@ -84,7 +84,7 @@ public class MusicController : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (!(num < 2f))
+			if (elapsed >= 2f)
 			{
 				if (Game.instance.levelCompleted)
 				{

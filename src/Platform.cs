@@ -27,12 +27,7 @@ public class Platform : MonoBehaviour
 		instance = this;
 
 		SetPlatformFromBuildFlags();
-		var b = mac;
-		if (!b)
-		{
-			b = windows;
-		}
-		computer = b;
+		computer = mac || windows;
 		mobile = !computer;
 		var name = !mac ? string.Empty : "Mac";
 		name = !iPhone ? name : "iPhone";

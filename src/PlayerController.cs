@@ -92,13 +92,13 @@ public class PlayerController : MonoBehaviour
 		// clicks.
 		if (dyingTarget && dyingTarget.gameObject.activeInHierarchy)
 		{
-			float num = Time.time - startTime;
-			if (!(num < 1f))
+			float elapsed = Time.time - startTime;
+			if (elapsed >= 1f)
 			{
 				RestartPlayer();
 				Inactivity.instance.ResetTime();
 			}
-			else if (!(num < 0.5f) && PlayerCancelledDeath())
+			else if (elapsed >= 0.5f && PlayerCancelledDeath())
 			{
 				RestartPlayer();
 				Inactivity.instance.ResetTime();
@@ -108,12 +108,10 @@ public class PlayerController : MonoBehaviour
 		// rate.
 		if (flyAround && !elevating)
 		{
-			GameObject gameObject = CameraController2.instance.CamRef();
-			Vector3 eulerAngles = gameObject.transform.eulerAngles;
-			float num2 = gameObject.transform.eulerAngles.y + 0.05f;
-			Vector3 eulerAngles2 = gameObject.transform.eulerAngles;
-			eulerAngles2.y = num2;
-			gameObject.transform.eulerAngles = eulerAngles2;
+			GameObject cam = CameraController2.instance.CamRef();
+			Vector3 eulerAngles = cam.transform.eulerAngles;
+			eulerAngles.y += 0.05f;
+			cam.transform.eulerAngles = eulerAngles;
 		}
 	}
 
@@ -134,19 +132,18 @@ public class PlayerController : MonoBehaviour
 
 	public virtual void RestartPlayer()
 	{
-		PlayerController playerController = this;
 		AreaController.enableUpdate = true;
 		AreaController.UpdateVisibility();
-		GameObject gameObject = CameraController2.instance.CamRef();
+		GameObject cam = CameraController2.instance.CamRef();
 		// The first restart records the current camera angles as both restart and origin angles.
 		if (!initialized)
 		{
 			initialized = true;
-			Vector3 eulerAngles = gameObject.transform.eulerAngles;
+			Vector3 eulerAngles = cam.transform.eulerAngles;
 			restartAngles = new Vector3(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 			originAngles = restartAngles;
 		}
-		iTween.RotateTo(gameObject, new Hashtable
+		iTween.RotateTo(cam, new Hashtable
 		{
 			{ "time", 4f },
 			{ "rotation", restartAngles }
@@ -178,7 +175,7 @@ public class PlayerController : MonoBehaviour
 		target.rigidbody.constraints = RigidbodyConstraints.None;
 		HUD.instance.energy.RestoreSpeed();
 		// Callbacks run after every restart, in the order they were added; they are never removed.
-		playerController.FireCallbacks();
+		FireCallbacks();
 	}
 
 	public virtual void DestroyPlayer()

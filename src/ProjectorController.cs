@@ -33,9 +33,8 @@ public class ProjectorController : MonoBehaviour
 	{
 		// Follows the target each frame, raised by OffsetY (0.7 by default).
 		transform.position = target.transform.position;
-		float num = transform.position.y + OffsetY;
 		Vector3 position = transform.position;
-		position.y = num;
+		position.y += OffsetY;
 		transform.position = position;
 	}
 }

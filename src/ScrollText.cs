@@ -66,58 +66,56 @@ public class ScrollText : ScriptableObject
 		textRects = new Rect[textLines.length];
 		for (int i = 0; i < textLines.length; i++)
 		{
-			string text2 = textLines[i] as string;
-			text2 = text2.Trim();
+			string line = textLines[i] as string;
+			line = line.Trim();
 			// A line starting with "#" loses the mark and uses the first colour; others are white.
-			if (text2.Length > 0 && text2.StartsWith("#"))
+			if (line.Length > 0 && line.StartsWith("#"))
 			{
-				textLines[i] = text2.Substring(1);
+				textLines[i] = line.Substring(1);
 				textColors[i] = color1;
 			}
 			else
 			{
 				textColors[i] = color2;
 			}
-			text2 = textLines[i] as string;
-			Vector2 vector = style.CalcSize(new GUIContent(text2));
-			textRects[i] = new Rect(VDisplay.width / 2 - vector.x / 2f, 0f, vector.x, vector.y);
+			line = textLines[i] as string;
+			Vector2 size = style.CalcSize(new GUIContent(line));
+			textRects[i] = new Rect(VDisplay.width / 2 - size.x / 2f, 0f, size.x, size.y);
 			// Total height adds each line's height plus the scaled gap, and sets where scrolling
 			// stops.
-			th += vector.y + lineGap * VDisplay.ppu;
+			th += size.y + lineGap * VDisplay.ppu;
 		}
 	}
 
 	public virtual void DrawText()
 	{
-		float alpha = this.alpha;
 		Color color = GUI.color;
-		float a = (color.a = alpha);
-		Color color2 = (GUI.color = color);
+		color.a = alpha;
+		GUI.color = color;
 		for (int i = 0; i < textLines.length; i++)
 		{
 			string text = textLines[i] as string;
 			Rect rect = textRects[i];
-			Color color3 = textColors[i];
-			style.normal.textColor = color3;
+			style.normal.textColor = textColors[i];
 			GUI.Label(rect, text, style);
 		}
-		Color color4 = GUI.color;
-		float a2 = (color4.a = 1f);
-		Color color5 = (GUI.color = color4);
+		color = GUI.color;
+		color.a = 1f;
+		GUI.color = color;
 	}
 
 	public virtual void Scroll()
 	{
 		// Scrolling stops once the block's end, plus 30 pixel units, reaches mid-screen.
-		if (!(cy <= 0f - th + VDisplay.height / 2 + 30f * VDisplay.ppu))
+		if (cy > 0f - th + VDisplay.height / 2 + 30f * VDisplay.ppu)
 		{
 			cy -= speed * VDisplay.ppu;
-			float num = cy;
+			float y = cy;
 			for (int i = 0; i < textLines.length; i++)
 			{
-				textRects[i].y = num;
+				textRects[i].y = y;
 				// Lines are laid out again from the current top each step, one gap apart.
-				num += textRects[i].height + lineGap * VDisplay.ppu;
+				y += textRects[i].height + lineGap * VDisplay.ppu;
 			}
 		}
 	}

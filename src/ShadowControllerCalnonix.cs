@@ -21,9 +21,8 @@ public class ShadowControllerCalnonix : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = y;
 		Vector3 position = gameObject.transform.position;
-		position.y = num;
+		position.y = y;
 		gameObject.transform.position = position;
 	}
 }

@@ -32,8 +32,8 @@ public class VisibilityManager : MonoBehaviour {
 			if (!go.activeInHierarchy || go.camera)
 				continue;
 			
-			ExcludeFromAreas xidek = go.GetComponent<ExcludeFromAreas>();
-			if (xidek != null)
+			ExcludeFromAreas exclude = go.GetComponent<ExcludeFromAreas>();
+			if (exclude != null)
 				continue;
 			
 			if (go.renderer) {
