@@ -251,9 +251,9 @@ public class MenuOption2 : MenuOption1
 			SetIconOffsetX((!IsOddOption() ? 30 : 225) * scale);
 			base.DrawIcon();
 			int crownsLeft = GameStatus.instance.crownsLeft;
-			// Level 18 shows a crown with the number of crowns still needed, centred in a box of
-			// counter width plus 30 base pixels.
-			if (this.level == 18) {
+			// The last level shows a crown with the number of crowns still needed, centred in a box
+			// of counter width plus 30 base pixels.
+			if (this.level == GameSettings.instance.maxLevel) {
 				this.kingRect.y = GetY() + 30 * scale;
 				this.crownsRect.y = this.kingRect.y + 4 * scale;
 				float width = this.crownsRect.width + 30 * scale;

@@ -7,9 +7,9 @@ public class Project : MonoBehaviour
 {
 	public static string GetName()
 	{
-		var d1 = Application.dataPath;
-		var d2 = (UnityScript.Lang.Array) d1.Split(new char[]{"/"[0]});
+		var dataPath = Application.dataPath;
+		var folders = (UnityScript.Lang.Array) dataPath.Split(new char[]{"/"[0]});
 		// Returns the second-to-last path segment, the folder that holds the data folder.
-		return d2[d2.length - 2] as string;
+		return folders[folders.length - 2] as string;
 	}
 }
